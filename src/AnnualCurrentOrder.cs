@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AnnualCurrentOrder : MonoBehaviour
+{
+    public void RefreshAnnualRanking()
+    {
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The script of the background effect during the performance
+/// performance の背景演出 script
+/// </summary>
+public class Cut01BackForeController : CutScequencer
+{
+    GameObject   rootController;
+    TweenPos     t1;
+
+    // Update is called once per frame
+    void Update()
+    {
+        bool hasNext = this.NextAction();
+    }
+
+    public void StoreRootController(GameObject go)
+    {
+        this.rootController = go;
+    }
+
+    public void StartAnimation()
+    {
+        Init();
+        sequence.Enqueue(Seq1);
+        next = true;
+    }
+
+    public void OnMoveOutCompleted()
+    {
+        Destroy(t1);	//必ず破棄しておかないと最前列を占有したまま残ってしまうので必ず破棄する必要があ
+    }
+
+    // それぞれのフェーズを定義
+
+    void Init()
+    {
+        RectTransform rect = GetComponent<RectTransform>();
+
+        // 中央(やや右寄り)に
+        rect.localPosition = new Vector3(320.0f, 0.0f, 0.0f);
+    }
+
+    void Seq1()
+    {
+        t1 = TweenPos.Tween(gameObject, 0.24f, 
+                            new Vector3(320.0f, 0.0f, 0.0f), 
+                            new Vector3(960.0f, 0.0f, 0.0f),
+                            TweenMain.Style.Loop, 
+                            TweenMain.Method.Linear,
+                            OnPhaseFinished,
+                            CSpace.Anchored); 
+    }
+}

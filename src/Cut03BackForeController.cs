@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// performance の背景演出
+/// </summary>
+public class Cut03BackForeController : CutScequencer
+{
+    GameObject rootController;
+    TweenPos t1;
+
+    void Update()
+    {
+        bool hasNext = this.NextAction();
+    }
+
+    public void StoreRootController(GameObject go)
+    {
+        this.rootController = go;
+    }
+
+    public void StartAnimation()
+    {
+        this.Init();
+
+        this.sequence.Enqueue(this.Seq1);
+
+        this.next = true;
+    }
+
+    public void OnMoveOutCompleted()
+    {
+        Destroy(this.t1); //必ず破棄しておかないと最前列を占有したまま残ってしまうので必ず破棄する必要があ
+    }
+
+    // それぞれのフェーズを定義
+
+    void Init()
+    {
+        RectTransform rect = GetComponent<RectTransform>();
+
+        // 中央(やや右寄り)に
+        rect.localPosition = new Vector3(320.0f, 0.0f, 0.0f);
+    }
+
+    void Seq1()
+    {
+        this.t1 = TweenPos.Tween(
+            this.gameObject, 
+            0.24f, 
+            new Vector3(320.0f, 0.0f, 0.0f), 
+            new Vector3(960.0f, 0.0f, 0.0f),
+            TweenMain.Style.Loop, 
+            TweenMain.Method.Linear,
+            this.OnPhaseFinished,
+            CSpace.Anchored);
+    }
+}

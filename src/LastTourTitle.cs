@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LastTourTitle : MonoBehaviour
+{
+    #region Public Method
+    public void RefreshRankingFinalResult()
+    {
+    }
+    #endregion
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SettingsDialogVolumeBgm : MonoBehaviour {
+
+     public void RefreshSettingsDialog()
+     {
+         SoundSettings s = SoundController.Instance.settings;
+         Slider slider = GetComponent<Slider>();
+         slider.value = (float)s.volumeBgm;
+     }
+}

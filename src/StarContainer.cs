@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class StarContainer : MonoBehaviour {
+
+    public RectTransform template;
+
+    // Use this for initialization
+    void Start () {
+        LoadContents();
+        UpdateStarPanel();
+    }
+
+    public void LoadContents()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            RectTransform o = (RectTransform) Instantiate(template);
+            o.gameObject.SetActive(true);
+            o.SetParent(transform, false);
+            o.name = i.ToString();
+        }
+    }
+
+    public void UpdateStarPanel()
+    {
+        int hasStar = PlayRecord.Instance.playerProf.energies + PlayRecord.Instance.recoveredStars;
+        BroadcastMessage("UpdateStar", hasStar, SendMessageOptions.RequireReceiver);
+    }
+}
