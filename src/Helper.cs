@@ -198,6 +198,7 @@ public class Helper {
 		var body = new System.Collections.Generic.Dictionary<string, object>();
 		body.Add ("code", 901);
 		body.Add ("message", "サーバーとの接続が確認できませんでした");
+		body.Add ("error", "サーバーとの接続が確認できませんでした");
 		return LitJson.JsonMapper.ToJson (body);
 	}
 

@@ -13,6 +13,10 @@ public class ResultDialogCover : MonoBehaviour {
 		this.SetResultDialogContent("N/A");
 	}
 
+	public void CoverAction(string mode) {
+		this.SetResultDialogContent(mode);
+	}
+
 	public void SetResultDialogContent(string mode) {
 		if (mode.Equals(this.signature)) {
 			this.canvasGroup.alpha = 1.0f;

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+// The "Boot" scene.
+public static partial class BootScene
+{
+	public static void Build()
+	{
+	}
+}

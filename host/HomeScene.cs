@@ -1,0 +1,9 @@
+using UnityEngine;
+
+// The "Home" scene.
+public static partial class HomeScene
+{
+	public static void Build()
+	{
+	}
+}

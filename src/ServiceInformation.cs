@@ -1,0 +1,5 @@
+public class ServiceInformation
+{
+	public int uid;
+	public string body;
+}

@@ -1,0 +1,7 @@
+public class WeatherCondition
+{
+	public int month;
+	public string timePeriod;
+	public string weather;
+	public int temperature;
+}

@@ -1,0 +1,7 @@
+// The studio's shared library; GachaTicketDialogController names its namespace.
+namespace net.dallelin.concoctlib
+{
+	public static class ConcoctLib
+	{
+	}
+}

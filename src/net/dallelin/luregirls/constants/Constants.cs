@@ -1,0 +1,6 @@
+namespace net.dallelin.luregirls.constants
+{
+	public static class Constants
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace net.dallelin.luregirlsconverter.api
+{
+	public class FishingCondition : WeatherCondition
+	{
+		public string conditionId;
+		public string fishType;
+		public int bodyLength;
+		public int bodyLengthOnFailed;
+	}
+}
