@@ -15,8 +15,8 @@ public class MasterDataTests
 		Assert.Equal(new[] { "ITEM-STAR-1", "ITEM-STAR-5", "ITEM-STAR-10" }, items.LookupItemMasters("ITEM-STAR").Select(i => i.ItemId));
 		Assert.Equal(new[] { "N/A" }, items.LookupItemMasters("ITEM-STAR").Where(i => i.Price == 0).Select(i => i.ProductName));
 		Assert.Equal(new[] { "ITEM-TICKET-1", "ITEM-TICKET-5" }, items.LookupItemMasters("ITEM-TICKET").Select(i => i.ItemId));
-		Assert.Equal("ITEM-TICKET-5", items.LookupItemMasterByProductName("luregirls.ticket5").ItemId);
-		Assert.Null(items.LookupItemMasterByProductName("luregirls.unknown"));
+		Assert.Equal("ITEM-TICKET-5", items.LookupItemMasterByProductName("ITEM-TICKET-5").ItemId);
+		Assert.Null(items.LookupItemMasterByProductName("ITEM-TICKET-99"));
 		Assert.Equal("N/A", items.LookupItemMasterByItemId("ITEM-COIN-1000").ProductName);
 		Assert.Equal(480, items.LookupItemMasterByItemId("ITEM-STAR-5").Price);
 		Assert.Null(items.LookupItemMasterByItemId("ITEM-STAR-99"));

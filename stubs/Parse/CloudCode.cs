@@ -249,10 +249,13 @@ namespace Parse
 				p.lures.Sort((x, y) => x.lureId - y.lureId);
 			} else {
 				lure.skillExp += 10;
-				lure.skillLevel = Math.Min(6, 1 + lure.skillExp / 20);
+				lure.skillLevel = SkillSteps.Count(step => lure.skillExp >= step);
 			}
 			return new { player = Prof(p), lures = p.lures, processedLure = lure };
 		}
+
+		// skill exp where each skill level starts (the client's LureSkillExp master)
+		static readonly int[] SkillSteps = { 0, 10, 30, 60, 100, 150 };
 
 		// ITEM-<KIND>-<quantity>
 		static void Give(Player p, string itemId)
