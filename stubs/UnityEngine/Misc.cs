@@ -92,7 +92,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => false;
+		// the host runs a development build: its console is the log
+		public static bool isDebugBuild => true;
 		public static void Log(object message) => Console.WriteLine(message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 	}

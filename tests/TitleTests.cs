@@ -1,0 +1,276 @@
+using System;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The Boot and Title jobs, played as a player does, then the Title rules.
+public class TitleTests
+{
+	static string ServerFile { get { return Path.Combine(Environment.GetEnvironmentVariable("LUREGIRLS_SERVER"), "server.json"); } }
+
+	// The server's record of the only player, changed by edit when given.
+	static JObject Player(Action<JObject> edit = null)
+	{
+		JObject store = JObject.Parse(File.ReadAllText(ServerFile));
+		JObject player = ((JProperty)store["users"].First).Value["player"] as JObject;
+		if (edit != null) {
+			edit(player);
+			File.WriteAllText(ServerFile, store.ToString());
+		}
+		return player;
+	}
+
+	static bool Shown(string path)
+	{
+		return Commands.Find(path).GetComponent<RectTransform>().anchorMin.y < 1f;
+	}
+
+	static string Capture(Action play)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try {
+			play();
+		} finally {
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	static void StartAtTitle()
+	{
+		Scenes.Register();
+		Engine.LoadScene("Boot");
+		Play.Do("wait 1");
+	}
+
+	// A result and a receipt left unsent when the game closed.
+	static void LeaveUnsent(string conditionId, bool pendingOnServer, string orderId)
+	{
+		if (pendingOnServer) {
+			Player(p => p["pending"][conditionId] = 450);
+		}
+		Helper.SaveStringToLocal(Helper.tagFishingResultSaving, "{\"conditionId\":\"" + conditionId + "\",\"isSucceeded\":true,\"lureId\":1,\"coin\":120}");
+		if (orderId != null) {
+			Helper.CacheReceipt("ITEM-STAR-5", orderId);
+		}
+	}
+
+	// An order the store completed, whose answer never reached the server.
+	static string PaidOrder()
+	{
+		string orderId = null;
+		InAppPurchaseModule.Purchaser.Instance.paid = true;
+		InAppPurchaseModule.Purchaser.Instance.cb.AddListener(r => orderId = (string)JObject.Parse((string)JObject.Parse((string)JObject.Parse(r)["Payload"])["json"])["orderId"]);
+		InAppPurchaseModule.Purchaser.Instance.BuyConsumable("ITEM-STAR-5");
+		return orderId;
+	}
+
+	static void BackdateCriterion(int minutes)
+	{
+		Helper.SaveStringToLocal("criterionTime", UnbiasedTime.Instance.Now().AddMinutes(-minutes).ToBinary().ToString());
+	}
+
+	// J1
+	[Fact]
+	public void BootShowsProcessingStartsTimersAndLoadsTitle()
+	{
+		Support.Fresh();
+		Scenes.Register();
+		Engine.LoadScene("Boot");
+		Play.Do("wait 0");
+		Assert.True(Shown("Boot/NowConnecting"));
+		Assert.NotNull(GameObject.Find("Safety Timer"));
+		Assert.NotNull(GameObject.Find("Oneday Timer"));
+		Play.Do("wait 0.3");
+		Assert.Equal("Title", Engine.sceneName);
+		Assert.NotNull(GameObject.Find("ParseInitializer"));
+	}
+
+	// J2
+	[Fact]
+	public void FirstStartCreatesAnAccountWithTheNicknameTyped()
+	{
+		Support.Fresh();
+		StartAtTitle();
+		Play.Do("tap Title LoadAccount");
+		Play.Do("wait 1");
+		Assert.True(Shown("Title/Background/PlayerNameBox"));
+		InputField field = Commands.Find("Title/Background/PlayerNameBox/Nickname").GetComponent<InputField>();
+		foreach (string blank in new[] { "", " 　 " }) {
+			Engine.Run(() => field.Type(blank));
+			Play.Do("tap Title OnNicknameOkButtonPressed");
+			Play.Do("wait 1");
+			Assert.True(Shown("Title/Background/PlayerNameBox"));
+			Assert.Null(Player());
+		}
+		Play.Do("type Title/Background/PlayerNameBox/Nickname  Taro ");
+		Assert.Equal("Taro", Commands.Find("Title/Background/PlayerNameBox/Nickname/Text").GetComponent<Text>().text);
+		Play.Do("tap Title OnNicknameOkButtonPressed");
+		Play.UntilHome();
+		Assert.Equal("Home", Engine.sceneName);
+		Assert.Equal("Taro", PlayRecord.Instance.playerProf.nickname);
+		Assert.Equal("Taro", (string)Player()["nickname"]);
+		Assert.Equal("Taro", Helper.LoadStringFromLocal("nickname"));
+		Assert.Equal(8, Helper.LoadStringFromLocal("handover").Length);
+	}
+
+	// J3
+	[Fact]
+	public void LaterStartSignsInRecoversStarsAndSendsWhatWasLeft()
+	{
+		Support.Fresh();
+		Play.NewPlayer("Taro");
+		Player(p => p["energies"] = 4);
+		string orderId = PaidOrder();
+		Play.Restart(() => {
+			LeaveUnsent("c1", true, orderId);
+			BackdateCriterion(17);
+		});
+		Assert.Equal("Home", Engine.sceneName);
+		Assert.Single(JObject.Parse(File.ReadAllText(ServerFile))["users"]);
+		Assert.Equal(3, PlayRecord.Instance.recoveredStars);
+		Assert.Equal(4 + 5, (int)Player()["energies"]);
+		Assert.Equal(1000 + 120 + 3 * 100, PlayRecord.Instance.playerProf.coin);
+		Assert.Equal("N/A", Helper.LoadStringFromLocal(Helper.tagFishingResultSaving).Split('"')[3]);
+		Assert.Equal("{\"receipts\":[]}", Helper.LoadStringFromLocal("receiptNote"));
+		Assert.Equal("EndFirstFishing", Helper.StoredTurorialState.progress);
+	}
+
+	// J4
+	[Fact]
+	public void HandoverMovesTheAccountToAnotherDeviceOnce()
+	{
+		Support.Fresh();
+		Play.NewPlayer("Taro");
+		Player(p => p["coin"] = 4321);
+		string code = Helper.LoadStringFromLocal("handover");
+		HandOver(code);
+		Assert.Equal("Home", Engine.sceneName);
+		Assert.Equal("Taro", PlayRecord.Instance.playerProf.nickname);
+		Assert.Equal(4321, PlayRecord.Instance.playerProf.coin);
+		string fresh = Helper.LoadStringFromLocal("handover");
+		Assert.NotEqual(code, fresh);
+		Assert.Equal(fresh, (string)((JProperty)JObject.Parse(File.ReadAllText(ServerFile))["users"].First).Value["handoverCode"]);
+		Assert.Equal("EndFirstFishing", Helper.StoredTurorialState.progress);
+		HandOver(code);
+		Assert.Equal("Title", Engine.sceneName);
+		Assert.Contains("(920)", Commands.Find("Title/ConnectionErrorDialog/AlertBox/Message").GetComponent<Text>().text);
+	}
+
+	// The player types the code on a new device.
+	static void HandOver(string code)
+	{
+		Engine.Quit();
+		Engine.Reset();
+		Environment.SetEnvironmentVariable("LUREGIRLS_DATA", Support.NewFolder());
+		StartAtTitle();
+		Play.Do("tap Title EnterHandoverCode");
+		Play.Do("wait 0");
+		Assert.True(Shown("Title/Background/HandoverCodeBox"));
+		Play.Do("type Title/Background/HandoverCodeBox/HandoverCode " + code);
+		Play.Do("tap Title OnHandoverOkButtonPressed");
+		Play.UntilHome();
+	}
+
+	// J5
+	[Fact]
+	public void TheTextPopupAdClosesItsUnderlayOnTheFirstTitleOnly()
+	{
+		Support.Fresh();
+		string output = Capture(StartAtTitle);
+		Assert.Contains("Closed:SpotId", output);
+		Assert.Equal(1, PlayRecord.Instance.textPopupDisplayed);
+		Assert.False(Shown("Title/Mask"));
+		Engine.LoadScene("Title");
+		Play.Do("wait 0");
+		Assert.Null(Commands.Find("Title").GetComponent<IMobileTextPopupAd>());
+	}
+
+	// J23
+	[Fact]
+	public void ARefusedCallShowsTheServerMessageAndTheButtonGoesBackToTitle()
+	{
+		Support.Fresh();
+		StartAtTitle();
+		Play.Do("tap Title EnterHandoverCode");
+		Play.Do("type Title/Background/HandoverCodeBox/HandoverCode WRONG123");
+		Play.Do("tap Title OnHandoverOkButtonPressed");
+		Play.Do("wait 0.2");
+		Assert.True(Shown("Title/ConnectionErrorDialog/AlertBox"));
+		Assert.Equal("引き継ぎコードが正しくないか、\n使用済みです\n(920)", Commands.Find("Title/ConnectionErrorDialog/AlertBox/Message").GetComponent<Text>().text);
+		Assert.Equal("タイトルへ", Commands.Find("Title/ConnectionErrorDialog/AlertBox/OK/Label").GetComponent<Text>().text);
+		Play.Do("tap Title/ConnectionErrorDialog/AlertBox OnConfirmButtonPressed");
+		Play.Do("wait 0.2");
+		Assert.Equal("Title", Engine.sceneName);
+		Assert.False(Shown("Title/ConnectionErrorDialog/AlertBox"));
+		Assert.Equal("", Commands.Find("Title/ConnectionErrorDialog/AlertBox/Message").GetComponent<Text>().text ?? "");
+	}
+
+	// J25
+	[Fact]
+	public void ThePushPluginsDeviceTokenIsKept()
+	{
+		Support.Fresh();
+		StartAtTitle();
+		Play.Do("tap LogPush DeviceToken abc");
+		Play.Do("tap LogPush ReceiveCustomField {\"k\":1}");
+		Assert.Equal("abc", LogPush.GetDeviceToken());
+		Assert.Equal("{\"k\":1}", LogPush.CustomeField);
+	}
+
+	// Rules: the phase order, the error codes, the recovery arithmetic
+
+	[Fact]
+	public void TheReceiptIsSentBeforeTheResultAndBothBeforeHome()
+	{
+		Support.Fresh();
+		Play.NewPlayer("Taro");
+		string orderId = PaidOrder();
+		string output = Capture(() => Play.Restart(() => LeaveUnsent("c1", true, orderId)));
+		int profile = output.IndexOf("\"movieLimit\""), receipt = output.IndexOf("\"purchased\""), result = output.IndexOf("\"detailedScore\"");
+		Assert.True(profile >= 0 && profile < receipt && receipt < result, output);
+		Assert.Equal("Home", Engine.sceneName);
+	}
+
+	[Fact]
+	public void AResultAlreadySettledIsDroppedAndTheGameGoesOn()
+	{
+		Support.Fresh();
+		Play.NewPlayer("Taro");
+		Play.Restart(() => LeaveUnsent("settled", false, null));
+		Assert.Equal("Home", Engine.sceneName);
+		Assert.Equal(1000, PlayRecord.Instance.playerProf.coin);
+		Assert.Equal("N/A", Helper.LoadStringFromLocal(Helper.tagFishingResultSaving).Split('"')[3]);
+	}
+
+	[Fact]
+	public void AnUnknownAccountGetsTheConnectionMessage()
+	{
+		Support.Fresh();
+		Play.NewPlayer("Taro");
+		File.Delete(ServerFile);
+		Play.Restart();
+		Assert.Equal("Title", Engine.sceneName);
+		Assert.EndsWith("再度アクセスしてください\n(101)", Commands.Find("Title/ConnectionErrorDialog/AlertBox/Message").GetComponent<Text>().text);
+		Assert.False(Shown("Title/NowConnecting"));
+	}
+
+	[Theory]
+	[InlineData(4, 17, 3, 2)]	// one star per 5 minutes, the 2 minutes left carry over
+	[InlineData(4, 57, 6, 2)]	// up to 10 with the energies
+	[InlineData(10, 60, 0, 60)]	// full: nothing counted, the time is kept
+	[InlineData(0, 4, 0, 4)]
+	public void StarsRecoveredWhileAway(int energies, int minutesAway, int recovered, int minutesLeft)
+	{
+		Support.Fresh();
+		Play.NewPlayer("Taro");
+		Player(p => p["energies"] = energies);
+		Play.Restart(() => BackdateCriterion(minutesAway));
+		Assert.Equal(recovered, PlayRecord.Instance.recoveredStars);
+		Assert.Equal(minutesLeft, (int)SafetyTimer.Instance.GetElapsedTime().TotalMinutes);
+	}
+}
