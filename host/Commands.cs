@@ -10,7 +10,7 @@ public static class Commands
 {
 	public static void Run(string line, TextWriter output)
 	{
-		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#")) {
 			return;
 		}
@@ -26,9 +26,9 @@ public static class Commands
 			break;
 		case "show":
 			if (words.Length > 1) {
-				GameObject go = Find(words[1]);
+				GameObject go = Find(string.Join(" ", words, 1, words.Length - 1));
 				if (go == null) {
-					output.WriteLine("Error: no object " + words[1]);
+					output.WriteLine("Error: no object " + string.Join(" ", words, 1, words.Length - 1));
 				} else {
 					Show(go.transform, 0, output);
 				}
@@ -68,28 +68,41 @@ public static class Commands
 		return null;
 	}
 
+	// The longest run of words from words[1] that names an object (names may hold spaces); its word count in used.
+	static GameObject FindPath(string[] words, out int used)
+	{
+		for (used = words.Length - 1; used > 0; used--) {
+			GameObject go = Find(string.Join(" ", words, 1, used));
+			if (go != null) {
+				return go;
+			}
+		}
+		return null;
+	}
+
 	// tap <object path> <method> [argument]: the message the scene's button sends.
 	static void Tap(string[] words, TextWriter output)
 	{
-		string[] rest = words.Length > 2 ? words[2].Split(new[] { ' ' }, 2) : new string[0];
-		GameObject go = words.Length > 1 ? Find(words[1]) : null;
-		if (go == null || rest.Length == 0) {
-			output.WriteLine("Error: no object " + (words.Length > 1 ? words[1] : ""));
+		int used;
+		GameObject go = FindPath(words, out used);
+		if (go == null || words.Length < used + 2) {
+			output.WriteLine("Error: no object or method in " + string.Join(" ", words));
 			return;
 		}
-		string method = rest[0];
+		string method = words[used + 1];
+		string argument = words.Length > used + 2 ? string.Join(" ", words, used + 2, words.Length - used - 2) : null;
 		MethodInfo target = go.GetComponents<MonoBehaviour>()
 			.SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (rest.Length > 1 ? 1 : 0));
+			.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (argument != null ? 1 : 0));
 		if (target == null) {
-			output.WriteLine("Error: no method " + method + " on " + words[1]);
+			output.WriteLine("Error: no method " + method + " on " + go.name);
 			return;
 		}
-		if (rest.Length == 1) {
+		if (argument == null) {
 			Engine.Run(() => go.SendMessage(method));
 			return;
 		}
-		object value = Argument(target.GetParameters()[0].ParameterType, rest[1]);
+		object value = Argument(target.GetParameters()[0].ParameterType, argument);
 		Engine.Run(() => go.SendMessage(method, value));
 	}
 
@@ -114,13 +127,14 @@ public static class Commands
 
 	static void Type(string[] words, TextWriter output)
 	{
-		GameObject go = words.Length > 1 ? Find(words[1]) : null;
+		int used;
+		GameObject go = FindPath(words, out used);
 		InputField field = go != null ? go.GetComponent<InputField>() : null;
 		if (field == null) {
-			output.WriteLine("Error: no input field " + (words.Length > 1 ? words[1] : ""));
+			output.WriteLine("Error: no input field in " + string.Join(" ", words));
 			return;
 		}
-		string text = words.Length > 2 ? words[2] : "";
+		string text = string.Join(" ", words, used + 1, words.Length - used - 1);
 		Engine.Run(() => field.Type(text));
 	}
 
@@ -141,7 +155,8 @@ public static class Commands
 			shown += " (" + slider.value + ")";
 		}
 		RectTransform rect = t.GetComponent<RectTransform>();
-		bool hidden = rect.anchorMin.y >= 1f || rect.anchorMin.x >= 1f;
+		CanvasGroup cover = t.GetComponent<CanvasGroup>();
+		bool hidden = rect.anchorMin.y >= 1f || rect.anchorMin.x >= 1f || (cover != null && cover.alpha == 0f);
 		output.WriteLine(new string(' ', depth * 2) + t.name + shown + (hidden ? " (hidden)" : ""));
 		if (hidden) {
 			return;

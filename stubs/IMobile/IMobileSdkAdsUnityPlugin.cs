@@ -1,5 +1,6 @@
-// Stand-in for the i-mobile ads SDK: no ads; a started spot is ready at once and a shown spot closes at once.
+// Stand-in for the i-mobile ads SDK: no ads; a started spot is ready at once and a shown spot closes right after.
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 
 public class IMobileSdkAdsUnityPlugin : MonoBehaviour
@@ -19,9 +20,10 @@ public class IMobileSdkAdsUnityPlugin : MonoBehaviour
 		Notify("imobileSdkAdsSpotIsReady", spotid);
 	}
 
+	// the ad closes once the code that showed it has run, as when the player closes it
 	public static void show(string spotid)
 	{
-		Notify("imobileSdkAdsSpotDidClose", spotid);
+		Task.CompletedTask.ContinueWith(t => Notify("imobileSdkAdsSpotDidClose", spotid));
 	}
 
 	// the SDK answers each observer by name with {"spotid":"..."}
