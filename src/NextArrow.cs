@@ -11,7 +11,7 @@ public class NextArrow : MonoBehaviour {
     private Animator animator;
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
         button = GetComponent<Button>();
 		button.interactable = false;
         animator = GetComponent<Animator>();

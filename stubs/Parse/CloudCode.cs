@@ -272,9 +272,10 @@ namespace Parse
 		}
 
 		// Stars recovered on the device fill up to 10; a surplus from purchases or mails stays.
+		// the client caps its timer recovery at 10 with the energies; a video ad's +10 goes past it
 		static void AddRecoveredStars(Player p, int recovered)
 		{
-			p.energies = Math.Max(p.energies, Math.Min(10, p.energies + recovered));
+			p.energies += recovered;
 		}
 
 		static object Prof(Player p)
