@@ -5,58 +5,32 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 // Home: gacha, shop, mail, rankings and the error dialog, as a signed-in player uses them.
 public class HomeCommerceTests
 {
-	static void Do(string line)
-	{
-		Commands.Run(line, Console.Out);
-	}
-
 	// The host's tap cannot name a path with spaces ("Sale List Dialog"): the same message, sent directly.
 	static void Press(string path)
 	{
-		GameObject go = Commands.Find(path);
+		GameObject go = At(path);
 		Engine.Run(() => go.SendMessage("OnButtonPressed"));
-	}
-
-	static string Shown(string path)
-	{
-		return Commands.Find(path).GetComponent<Text>().text;
 	}
 
 	static bool IsOpen(string path)
 	{
-		return ((RectTransform)Commands.Find(path).transform).anchorMin.y == 0f;
+		return ((RectTransform)At(path).transform).anchorMin.y == 0f;
 	}
 
 	// The page a dialog shows: its cover at full alpha.
 	static string Page(string dialog)
 	{
-		return Commands.Find(dialog).GetComponentsInChildren<ResultDialogCover>().Single(c => c.GetComponent<CanvasGroup>().alpha == 1f).name;
+		return At(dialog).GetComponentsInChildren<ResultDialogCover>().Single(c => c.GetComponent<CanvasGroup>().alpha == 1f).name;
 	}
 
 	static int Items(string list)
 	{
-		return Commands.Find(list).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf && t.name.EndsWith("(Clone)"));
-	}
-
-	static string ServerFile
-	{
-		get { return Path.Combine(Environment.GetEnvironmentVariable("LUREGIRLS_SERVER"), "server.json"); }
-	}
-
-	// Changes the server's store, as an operator would between two steps; gives the store's only player.
-	static JObject Server(Action<JObject> change = null)
-	{
-		JObject store = JObject.Parse(File.ReadAllText(ServerFile));
-		JObject player = (JObject)((JObject)store["users"]).Properties().Single(u => u.Value["player"].HasValues).Value["player"];
-		if (change != null) {
-			change(player);
-			File.WriteAllText(ServerFile, store.ToString());
-		}
-		return player;
+		return At(list).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf && t.name.EndsWith("(Clone)"));
 	}
 
 	static void AllLuresAtMax(JObject player)
@@ -68,33 +42,33 @@ public class HomeCommerceTests
 	public void GachaByCoinAndTicketReportsTheLureAndUpdatesThePanels()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Gacha");
-		Server(p => p["coin"] = 30000);
-		Play.Restart();
+		NewPlayer("Gacha");
+		ServerPlayer(p => p["coin"] = 30000);
+		Restart();
 		Do("tap Canvas/Gacha ShowWithSound");
-		Assert.Equal("30,000", Shown("Canvas/Gacha/Coin"));
+		Assert.Equal("30,000", Text("Canvas/Gacha/Coin"));
 		foreach (string use in new[] { "UseCoin", "UseTicket" }) {
 			int lures = PlayRecord.Instance.lures.Length;
 			Do("tap Canvas/Gacha " + use);
 			Do("wait 0");
 			Assert.Contains(Page("Canvas/Report"), lures == PlayRecord.Instance.lures.Length ? new[] { "LevelUp", "GainExp" } : new[] { "NewLure" });
-			Assert.Contains("【", Shown("Canvas/Report/" + Page("Canvas/Report") + "/Report Body Text"));
+			Assert.Contains("【", Text("Canvas/Report/" + Page("Canvas/Report") + "/Report Body Text"));
 			Do("tap Home HideGachaReportDialog");
 		}
 		Assert.False(IsOpen("Canvas/Report"));
-		Assert.Equal(0, Server()["coin"].Value<int>());
-		Assert.Equal("0", Shown("Canvas/Header/Coin/Text"));
-		Assert.Equal("0", Shown("Canvas/Gacha/Tickets"));
-		Assert.False(Commands.Find("Canvas/Gacha/UseCoin").GetComponent<Button>().interactable);
+		Assert.Equal(0, ServerPlayer()["coin"].Value<int>());
+		Assert.Equal("0", Text("Canvas/Header/Coin/Text"));
+		Assert.Equal("0", Text("Canvas/Gacha/Tickets"));
+		Assert.False(At("Canvas/Gacha/UseCoin").GetComponent<Button>().interactable);
 	}
 
 	[Fact]
 	public void ShopListsItemsAndCreditsOnlyPaidPurchases()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Shopper");
+		NewPlayer("Shopper");
 		Do("tap Home ShowSaleDialog");
-		Assert.Equal(new[] { "スター1個\n120円", "スター5個\n480円" }, Commands.Find("Canvas/Sale List Dialog/Content").GetComponentsInChildren<Text>().Select(t => t.text));
+		Assert.Equal(new[] { "スター1個\n120円", "スター5個\n480円" }, At("Canvas/Sale List Dialog/Content").GetComponentsInChildren<Text>().Select(t => t.text));
 		Do("tap Home ShowGachaTicketDialog");
 		Assert.Equal(2, Items("Canvas/Gacha Ticket Dialog/Content"));
 
@@ -102,30 +76,30 @@ public class HomeCommerceTests
 		Assert.Equal("Energy", Page("Canvas/Confirmation"));
 		Do("tap Canvas/Confirmation OnOkButtonPressed");
 		Assert.Equal("PurchaseFailed", Page("Canvas/Report"));
-		Assert.Equal("スターを購入できませんでした", Shown("Canvas/Report/PurchaseFailed/Report Body Text"));
+		Assert.Equal("スターを購入できませんでした", Text("Canvas/Report/PurchaseFailed/Report Body Text"));
 		Do("tap Home HidePurchaseReportDialog");
-		Assert.Equal(10, Server()["energies"].Value<int>());
+		Assert.Equal(10, ServerPlayer()["energies"].Value<int>());
 
 		InAppPurchaseModule.Purchaser.Instance.paid = true;
 		Press("Canvas/Gacha Ticket Dialog/Content/Item(Clone)");
 		Do("tap Canvas/Confirmation OnOkButtonPressed");
 		Do("wait 0.1");
-		Assert.Equal("ルアーガチャチケットを\n1枚入手しました", Shown("Canvas/Report/Purchased/Report Body Text"));
-		Assert.Equal(2, Server()["tickets"].Value<int>());
+		Assert.Equal("ルアーガチャチケットを\n1枚入手しました", Text("Canvas/Report/Purchased/Report Body Text"));
+		Assert.Equal(2, ServerPlayer()["tickets"].Value<int>());
 		Assert.Equal(2, PlayRecord.Instance.playerProf.tickets);
-		Assert.Single(JObject.Parse(File.ReadAllText(ServerFile))["credited"]);
+		Assert.Single(Server()["credited"]);
 	}
 
 	[Fact]
 	public void MailIsReceivedOneThenAll()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Mailer");
+		NewPlayer("Mailer");
 		Do("tap Home OnMailButtonPressed");
 		Assert.Equal(2, Items("Canvas/Mail/Content"));
 		Do("tap Canvas/Mail/Content/Item(Clone) OnReceiveButtonPressed");
 		Assert.True(IsOpen("Canvas/MailConfirmation"));
-		Assert.Equal("✕  5個", Shown("Canvas/MailConfirmation/One/Content"));
+		Assert.Equal("✕  5個", Text("Canvas/MailConfirmation/One/Content"));
 		Do("tap Canvas/MailConfirmation OnOkButtonPressed");
 		Do("wait 0");
 		Assert.Equal("MailReceived", Page("Canvas/Report"));
@@ -140,29 +114,27 @@ public class HomeCommerceTests
 		Do("tap Home HideMailActionReportDialog");
 		Do("wait 0");
 		Assert.Equal(0, Items("Canvas/Mail/Content"));
-		Assert.Equal("2,000", Shown("Canvas/Header/Coin/Text"));
-		Assert.All(Server()["mails"], m => Assert.True(m["used"].Value<bool>()));
+		Assert.Equal("2,000", Text("Canvas/Header/Coin/Text"));
+		Assert.All(ServerPlayer()["mails"], m => Assert.True(m["used"].Value<bool>()));
 	}
 
 	[Fact]
 	public void RankingsShowTourAnnualTotalHistoryAndRules()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Angler");
+		NewPlayer("Angler");
 		long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-		JObject store = JObject.Parse(File.ReadAllText(ServerFile));
-		store["measure"] = now - 10 * 24 * 3600 * 1000L - 3600 * 1000L;
-		File.WriteAllText(ServerFile, store.ToString());
+		Server(s => s["measure"] = now - 10 * 24 * 3600 * 1000L - 3600 * 1000L);
 
 		Do("tap Home OnRankingButtonPressed");
 		Do("wait 0");
 		Assert.Equal("FinalResult", Page("Canvas/RankingPage"));
-		Server(p => p["catches"] = new JArray(new JObject { ["t"] = now, ["weight"] = 1200, ["bodyLength"] = 450, ["score"] = 1300 }));
+		ServerPlayer(p => p["catches"] = new JArray(new JObject { ["t"] = now, ["weight"] = 1200, ["bodyLength"] = 450, ["score"] = 1300 }));
 		Do("tap Home OnRankingButtonPressed");
 		Do("wait 0");
 		Assert.Equal("Progress", Page("Canvas/RankingPage"));
-		Assert.Equal("ただいまの順位    1 位", Shown("Canvas/RankingPage/Progress/Order"));
-		Assert.Equal("1,200 g", Shown("Canvas/RankingPage/Progress/Total/Text (R)"));
+		Assert.Equal("ただいまの順位    1 位", Text("Canvas/RankingPage/Progress/Order"));
+		Assert.Equal("1,200 g", Text("Canvas/RankingPage/Progress/Total/Text (R)"));
 
 		Do("tap Home OnAnnualRankingButtonPressed");
 		Do("wait 0");
@@ -170,10 +142,10 @@ public class HomeCommerceTests
 		Assert.Equal(6, Items("Canvas/RankingPage/Annual/Records"));
 		Do("tap Home OnTotalRankingButtonPressed");
 		Do("wait 0");
-		Assert.Equal("1 位", Shown("Canvas/RankingPage/TotalRanking/Order/Text (R)"));
-		Assert.Equal("Angler", Shown("Canvas/RankingPage/TotalRanking/Rankers/Row(Clone)/Text (Name)"));
+		Assert.Equal("1 位", Text("Canvas/RankingPage/TotalRanking/Order/Text (R)"));
+		Assert.Equal("Angler", Text("Canvas/RankingPage/TotalRanking/Rankers/Row(Clone)/Text (Name)"));
 		Do("tap Home OnHistoryButtonPressed");
-		Assert.Equal("Angler", Shown("Canvas/RankingPage/History/Player/Text (L)"));
+		Assert.Equal("Angler", Text("Canvas/RankingPage/History/Player/Text (L)"));
 
 		Do("tap Canvas/Report TourCondition");
 		Assert.Equal("TourCondition", Page("Canvas/Report"));
@@ -181,7 +153,7 @@ public class HomeCommerceTests
 		Assert.False(IsOpen("Canvas/Report"));
 		Do("tap Canvas/RankingPage OnCloseButtonPressed");
 		Do("wait 0.1");
-		Assert.NotNull(Commands.Find("Canvas/Interstitial").GetComponent<IMobileInterstitialAd>());
+		Assert.NotNull(At("Canvas/Interstitial").GetComponent<IMobileInterstitialAd>());
 		Assert.False(IsOpen("Canvas/RankingPage"));
 	}
 
@@ -189,12 +161,12 @@ public class HomeCommerceTests
 	public void RefusedCallShowsTheErrorDialog()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Lost");
+		NewPlayer("Lost");
 		File.Delete(ServerFile);
 		Do("tap Canvas/Gacha UseTicket");
 		Do("wait 0");
 		Assert.True(IsOpen("Canvas/Alert"));
-		Assert.EndsWith("(209)", Shown("Canvas/Alert/Message"));
+		Assert.EndsWith("(209)", Text("Canvas/Alert/Message"));
 		Do("tap Canvas/Alert OnConfirmButtonPressed");
 		Do("wait 0");
 		Assert.Equal("Title", Engine.sceneName);
@@ -205,44 +177,44 @@ public class HomeCommerceTests
 	public void DrawRefusalsBecomeAlertsOrReports()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Stale");
-		Server(p => p["coin"] = 30000);
-		Play.Restart();
-		Server(p => { p["coin"] = 0; p["tickets"] = 0; });
+		NewPlayer("Stale");
+		ServerPlayer(p => p["coin"] = 30000);
+		Restart();
+		ServerPlayer(p => { p["coin"] = 0; p["tickets"] = 0; });
 		Do("tap Canvas/Gacha UseCoin");
 		Do("wait 0");
-		Assert.Equal("コインが不足しています", Shown("Canvas/Alert/Message"));
-		Assert.Equal("閉じる", Shown("Canvas/Alert/Label"));
+		Assert.Equal("コインが不足しています", Text("Canvas/Alert/Message"));
+		Assert.Equal("閉じる", Text("Canvas/Alert/Label"));
 		Do("tap Canvas/Alert OnConfirmButtonPressed");
 		Do("tap Canvas/Gacha UseTicket");
 		Do("wait 0");
-		Assert.Equal("ルアーガチャチケットが\n不足しています", Shown("Canvas/Alert/Message"));
+		Assert.Equal("ルアーガチャチケットが\n不足しています", Text("Canvas/Alert/Message"));
 		Do("tap Canvas/Alert OnConfirmButtonPressed");
 		Assert.True(IsOpen("Canvas/Gacha Ticket Dialog"));
 
-		Server(AllLuresAtMax);
+		ServerPlayer(AllLuresAtMax);
 		Do("tap Canvas/Gacha UseCoin");
 		Do("wait 0");
-		Assert.Equal("すでにすべてのルアーが最高レベルになっています", Shown("Canvas/Report/Purchased/Report Body Text"));
+		Assert.Equal("すでにすべてのルアーが最高レベルになっています", Text("Canvas/Report/Purchased/Report Body Text"));
 	}
 
 	[Fact]
 	public void GachaButtonsFollowCoinTicketsAndMaxLevel()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Buttons");
-		Func<string, bool> enabled = b => Commands.Find("Canvas/Gacha/" + b).GetComponent<Button>().interactable;
+		NewPlayer("Buttons");
+		Func<string, bool> enabled = b => At("Canvas/Gacha/" + b).GetComponent<Button>().interactable;
 		Do("tap Canvas/Gacha ShowWithSound");
 		Assert.False(enabled("UseCoin"));
 		Assert.True(enabled("UseTicket"));
-		Server(p => { p["coin"] = 59999; p["tickets"] = 0; });
-		Play.Restart();
+		ServerPlayer(p => { p["coin"] = 59999; p["tickets"] = 0; });
+		Restart();
 		Do("tap Canvas/Gacha ShowWithSound");
 		Assert.True(enabled("UseCoin"));
 		Assert.False(enabled("UseTicket"));
-		Assert.Equal("30,000", Shown("Canvas/Gacha/Coin"));
-		Server(p => { AllLuresAtMax(p); p["tickets"] = 3; });
-		Play.Restart();
+		Assert.Equal("30,000", Text("Canvas/Gacha/Coin"));
+		ServerPlayer(p => { AllLuresAtMax(p); p["tickets"] = 3; });
+		Restart();
 		Do("tap Canvas/Gacha ShowWithSound");
 		Assert.False(enabled("UseCoin"));
 		Assert.False(enabled("UseTicket"));
@@ -253,7 +225,7 @@ public class HomeCommerceTests
 	public void ReceiptIsParsedAndKeptUntilSent()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Receipt");
+		NewPlayer("Receipt");
 		File.Delete(ServerFile);
 		foreach (string product in new[] { "ITEM-STAR-5", "unknown.product" }) {
 			string json = new JObject { ["orderId"] = "GPA.1", ["productId"] = product }.ToString(Newtonsoft.Json.Formatting.None);
@@ -263,6 +235,6 @@ public class HomeCommerceTests
 		}
 		JArray kept = (JArray)JObject.Parse(Helper.LoadStringFromLocal("receiptNote"))["receipts"];
 		Assert.Equal(new[] { "ITEM-STAR-5/GPA.1", "ITEM-TICKET-001/GPA.1" }, kept.Select(r => r["itemId"] + "/" + r["receiptId"]));
-		Assert.EndsWith("(209)", Shown("Canvas/Alert/Message"));
+		Assert.EndsWith("(209)", Text("Canvas/Alert/Message"));
 	}
 }

@@ -1,10 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 // The Home jobs, played as a signed-in player: taps are the messages the scene's buttons send.
 public class HomeTests
@@ -13,48 +13,23 @@ public class HomeTests
 	// record of the player before the game is started again.
 	static void Returning(Action<JObject> edit = null)
 	{
-		Play.NewPlayer("Taro");
+		NewPlayer("Taro");
 		Helper.StoredTurorialState = new TurorialState() { progress = "EndFirstFishing" };
-		EditServer(s => edit?.Invoke((JObject)((JObject)s["users"]).Properties().First().Value["player"]));
-		Play.Restart();
+		ServerPlayer(edit);
+		Restart();
 		Do("wait 1");
 	}
 
 	// Lure 1's missions achieved.
 	static Action<JObject> Achieved(params int[] missions) => p => p["missions"] = new JObject { ["1"] = new JArray(missions) };
 
-	static void EditServer(Action<JObject> edit)
-	{
-		string file = Path.Combine(Environment.GetEnvironmentVariable("LUREGIRLS_SERVER"), "server.json");
-		JObject server = JObject.Parse(File.ReadAllText(file));
-		edit(server);
-		File.WriteAllText(file, server.ToString());
-	}
-
-	static void Do(string line) => Play.Do(line);
-	static GameObject At(string path) => Commands.Find(path);
-	static string Text(string path) => At(path).GetComponent<Text>().text;
 	static string Sprite(string path) => At(path).GetComponent<Image>().sprite.name;
-	static bool Shown(string path) => ((RectTransform)At(path).transform).anchorMin.y < 1f;
 	static T[] All<T>(string path) => At(path).GetComponentsInChildren<T>();
 	static void Tap(Component c, string method) => Engine.Run(() => c.SendMessage(method));
 	static void Click(string path) => Engine.Run(() => At(path).GetComponent<Button>().onClick.Invoke());
 	static int StarsOn() => All<Animator>("Canvas/Header/Stars/Container").Count(a => a.lastTrigger == "On");
 	static PlayRecord Record => PlayRecord.Instance;
 	static SoundController Sound => SoundController.Instance;
-
-	static string Printed(string line)
-	{
-		StringWriter output = new StringWriter();
-		TextWriter before = Console.Out;
-		Console.SetOut(output);
-		try {
-			Do(line);
-		} finally {
-			Console.SetOut(before);
-		}
-		return output.ToString();
-	}
 
 	[Fact]
 	public void HomeShowsThePlayersValues()
@@ -78,7 +53,7 @@ public class HomeTests
 	public void TutorialLeadsFromThePrologueToTheFirstFishing()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
+		NewPlayer("Taro");
 		Do("wait 1");
 		Assert.True(Shown("Canvas/StoryView"));
 		Assert.Equal("執事", Text("Canvas/StoryView/NamePlate"));
@@ -234,7 +209,7 @@ public class HomeTests
 		Assert.Equal(0f, At("Canvas/Settings/OpDesc").GetComponent<CanvasGroup>().alpha);
 		Do("tap Canvas/Settings HideWithSound");
 
-		Play.Restart();
+		Restart();
 		Do("wait 1");
 		Do("tap Canvas/Settings ShowWithSound");
 		Assert.Equal(0.25f, At("Canvas/Settings/Main/Bgm").GetComponent<Slider>().value);
@@ -255,7 +230,7 @@ public class HomeTests
 		Do("wait 0");
 		Assert.False(Shown("Canvas/Info"));
 
-		Play.Restart();
+		Restart();
 		Do("wait 1");
 		Assert.Single(All<ServiceInformationDialog>("Canvas/Info/Panel"));
 		Do("tap Canvas/Info/Panel/Notice(Clone) SwitchToggle");
@@ -287,10 +262,10 @@ public class HomeTests
 	{
 		Support.Fresh();
 		Returning();
-		Assert.Contains("OpenURL: http://www.studio.example/terms/", Printed("tap Home OpenLegalDocument"));
-		Assert.Contains("OpenURL: http://www.studio.example/license/", Printed("tap Home OpenLicenseDocument"));
-		Assert.Contains("OpenURL: http://www.studio.example/game-list/game0003/faq/", Printed("tap Home OpenFaqDocument"));
-		Assert.Contains("OpenURL: https://mobile.twitter.com/StudioAccount", Printed("tap Home OpenTwitter"));
+		Assert.Contains("OpenURL: http://www.studio.example/terms/", Printed(() => Do("tap Home OpenLegalDocument")));
+		Assert.Contains("OpenURL: http://www.studio.example/license/", Printed(() => Do("tap Home OpenLicenseDocument")));
+		Assert.Contains("OpenURL: http://www.studio.example/game-list/game0003/faq/", Printed(() => Do("tap Home OpenFaqDocument")));
+		Assert.Contains("OpenURL: https://mobile.twitter.com/StudioAccount", Printed(() => Do("tap Home OpenTwitter")));
 	}
 
 	// The rules the jobs rest on.
@@ -300,7 +275,7 @@ public class HomeTests
 	{
 		Support.Fresh();
 		Returning();
-		EditServer(s => ((JObject)((JObject)s["users"]).Properties().First().Value["player"])["energies"] = 0);
+		ServerPlayer(p => p["energies"] = 0);
 		Do("tap Home StartFishing");
 		Do("wait 0");
 		Assert.Equal("スターが不足しています", Text("Canvas/Alert/Message"));
@@ -309,7 +284,7 @@ public class HomeTests
 
 		Support.Fresh();
 		Returning();
-		EditServer(s => s["users"] = new JObject());
+		Server(s => s["users"] = new JObject());
 		Do("tap Home StartFishing");
 		Do("wait 0");
 		Assert.EndsWith("(209)", Text("Canvas/Alert/Message"));

@@ -1,10 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 // The fishing: a player taps Play at Home, touches the armed cells, and closes the result dialog.
 public class InGameTests
@@ -17,27 +17,27 @@ public class InGameTests
 		if (!firstFishing) {
 			Helper.StoredTurorialState = new TurorialState() { progress = "EndFirstFishing" };
 		}
-		Play.NewPlayer("Taro");
-		Play.Do("tap Home StartFishing");
-		Play.Do("wait 0.5");
+		NewPlayer("Taro");
+		Do("tap Home StartFishing");
+		Do("wait 0.5");
 	}
 
 	// The player touches every armed cell (as "tap <cell>/Igniter Touch" does); returns how many.
 	static int TouchArmedCells()
 	{
-		FlickTarget[] targets = Commands.Find("Canvas/FlickTargetMaker").GetComponentsInChildren<FlickTarget>();
+		FlickTarget[] targets = At("Canvas/FlickTargetMaker").GetComponentsInChildren<FlickTarget>();
 		foreach (FlickTarget target in targets) {
 			TargetIgniter cell = target.transform.parent.GetComponentInChildren<TargetIgniter>();
 			Engine.Run(() => cell.SendMessage("Touch"));
 		}
-		Play.Do("wait 0.5");
+		Do("wait 0.5");
 		return targets.Length;
 	}
 
 	static void UntilTargets()
 	{
-		for (int i = 0; i < 100 && Commands.Find("Canvas/FlickTargetMaker").GetComponentsInChildren<FlickTarget>().Length == 0; i++) {
-			Play.Do("wait 0.1");
+		for (int i = 0; i < 100 && At("Canvas/FlickTargetMaker").GetComponentsInChildren<FlickTarget>().Length == 0; i++) {
+			Do("wait 0.1");
 		}
 	}
 
@@ -45,10 +45,10 @@ public class InGameTests
 	static int Fish()
 	{
 		int touched = 0;
-		for (int i = 0; i < 200 && Shown(Dialog + "/DialogMover/Result/Score") == "" && !Up("Canvas/MessageBox"); i++) {
+		for (int i = 0; i < 200 && Text(Dialog + "/DialogMover/Result/Score") == "" && !Shown("Canvas/MessageBox"); i++) {
 			touched += TouchArmedCells();
 		}
-		Play.Do("wait 0.5");
+		Do("wait 0.5");
 		return touched;
 	}
 
@@ -57,25 +57,15 @@ public class InGameTests
 	{
 		int pages = 0;
 		for (; pages < 5 && Engine.sceneName == "InGame"; pages++) {
-			Play.Do("tap " + Dialog + " OnCloseResultButtonPressed");
-			Play.Do("wait 0.5");
+			Do("tap " + Dialog + " OnCloseResultButtonPressed");
+			Do("wait 0.5");
 		}
 		return pages;
-	}
-
-	static bool Up(string path)
-	{
-		return Commands.Find(path).GetComponent<RectTransform>().anchorMin.y < 1f;
 	}
 
 	static int MissionCoin()
 	{
 		return PlayRecord.Instance.achievedMissions.Sum(m => m.p);
-	}
-
-	static string Shown(string path)
-	{
-		return Commands.Find(path).GetComponent<Text>().text;
 	}
 
 	static int Coin()
@@ -85,30 +75,7 @@ public class InGameTests
 
 	static float Page(string name)
 	{
-		return Commands.Find(Dialog + "/DialogMover/" + name).GetComponent<CanvasGroup>().alpha;
-	}
-
-	static string ServerFile()
-	{
-		return Path.Combine(Environment.GetEnvironmentVariable("LUREGIRLS_SERVER"), "server.json");
-	}
-
-	static JObject PlayerIn(JObject store)
-	{
-		return (JObject)((JProperty)store["users"].First).Value["player"];
-	}
-
-	static JObject ServerPlayer()
-	{
-		return PlayerIn(JObject.Parse(File.ReadAllText(ServerFile())));
-	}
-
-	// The test stands in for the server's data (e.g. a lure trained elsewhere).
-	static void EditPlayer(Action<JObject> edit)
-	{
-		JObject store = JObject.Parse(File.ReadAllText(ServerFile()));
-		edit(PlayerIn(store));
-		File.WriteAllText(ServerFile(), store.ToString());
+		return At(Dialog + "/DialogMover/" + name).GetComponent<CanvasGroup>().alpha;
 	}
 
 	[Fact]
@@ -118,9 +85,9 @@ public class InGameTests
 		ToInGame(true);
 		UntilTargets();
 		Assert.Equal(5, Coin());	// "Tut:01" came first and reported its action
-		Play.Do("wait 8");
+		Do("wait 8");
 		Assert.True(DirectionController.Instance.succeeded);
-		Assert.NotEmpty(Commands.Find("Canvas/FlickTargetMaker").GetComponentsInChildren<FlickTarget>());
+		Assert.NotEmpty(At("Canvas/FlickTargetMaker").GetComponentsInChildren<FlickTarget>());
 		int touched = Fish();
 		Assert.Equal(3 * 5 + 2 * touched, Coin());
 		Assert.Equal(2, CloseResult());
@@ -140,8 +107,8 @@ public class InGameTests
 		Assert.True(DirectionController.Instance.succeeded);
 		// 2 coins a target; cut-ins 01-06 and the shoal's background b02_2 from the SpecialActionCoin master.
 		Assert.Equal(2 * touched + 10 + 10 + 10 + 20 + 20 + 30 + 10, Coin());
-		Assert.Equal("ingamebg-02", Commands.Find("Canvas/Background/BackgroundImage(Clone)").GetComponent<Image>().sprite.name);
-		Assert.Equal("portrait-01", Commands.Find("Canvas/CutType4/Girl/Character").GetComponent<Image>().sprite.name);
+		Assert.Equal("ingamebg-02", At("Canvas/Background/BackgroundImage(Clone)").GetComponent<Image>().sprite.name);
+		Assert.Equal("portrait-01", At("Canvas/CutType4/Girl/Character").GetComponent<Image>().sprite.name);
 	}
 
 	[Fact]
@@ -154,17 +121,17 @@ public class InGameTests
 		JObject player = ServerPlayer();
 		Assert.Equal(before + Coin() + MissionCoin(), player["coin"].Value<int>());
 		Assert.Contains("\"N/A\"", Helper.LoadStringFromLocal(Helper.tagFishingResultSaving));
-		Assert.Equal("fish-B", Commands.Find(Dialog + "/DialogMover/Result/Fish").GetComponent<Image>().sprite.name);
-		Assert.EndsWith(" cm", Shown(Dialog + "/DialogMover/Result/BodyLength"));
-		Assert.EndsWith(" g", Shown(Dialog + "/DialogMover/Result/Weight"));
-		Assert.Equal(PlayRecord.Instance.lastRecord.score.ToString("#,0"), Shown(Dialog + "/DialogMover/Result/Score"));
-		Assert.Equal("30", Shown(Dialog + "/DialogMover/Result/AcquiredExp"));
-		Assert.Equal(Coin().ToString(), Shown(Dialog + "/DialogMover/Result/Coin"));
-		Play.Do("wait 1");
-		Assert.Equal(player["coin"].Value<int>().ToString("#,0"), Shown(Dialog + "/DialogMover/Result/CoinView/Total"));
+		Assert.Equal("fish-B", At(Dialog + "/DialogMover/Result/Fish").GetComponent<Image>().sprite.name);
+		Assert.EndsWith(" cm", Text(Dialog + "/DialogMover/Result/BodyLength"));
+		Assert.EndsWith(" g", Text(Dialog + "/DialogMover/Result/Weight"));
+		Assert.Equal(PlayRecord.Instance.lastRecord.score.ToString("#,0"), Text(Dialog + "/DialogMover/Result/Score"));
+		Assert.Equal("30", Text(Dialog + "/DialogMover/Result/AcquiredExp"));
+		Assert.Equal(Coin().ToString(), Text(Dialog + "/DialogMover/Result/Coin"));
+		Do("wait 1");
+		Assert.Equal(player["coin"].Value<int>().ToString("#,0"), Text(Dialog + "/DialogMover/Result/CoinView/Total"));
 		Assert.Equal(2, CloseResult());
 		Assert.Equal("Home", Engine.sceneName);
-		Assert.Equal(player["coin"].Value<int>().ToString("#,0"), Shown("Canvas/Header/Coin/Text"));
+		Assert.Equal(player["coin"].Value<int>().ToString("#,0"), Text("Canvas/Header/Coin/Text"));
 		Assert.Equal(30, PlayRecord.Instance.playerProf.exp);
 	}
 
@@ -177,14 +144,14 @@ public class InGameTests
 		Environment.SetEnvironmentVariable("LUREGIRLS_SERVER", Support.NewFolder());
 		Fish();
 		int coin = Coin();
-		Assert.True(Up("Canvas/MessageBox"));
+		Assert.True(Shown("Canvas/MessageBox"));
 		Assert.Contains(PlayRecord.Instance.fishingCondition.conditionId, Helper.LoadStringFromLocal(Helper.tagFishingResultSaving));
 		Environment.SetEnvironmentVariable("LUREGIRLS_SERVER", server);
 		int before = ServerPlayer()["coin"].Value<int>();
-		Play.Do("tap Canvas/MessageBox OnConfirmButtonPressed");
-		Play.Do("wait 1");
-		Play.Do("tap Title LoadAccount");
-		Play.UntilHome();
+		Do("tap Canvas/MessageBox OnConfirmButtonPressed");
+		Do("wait 1");
+		Do("tap Title LoadAccount");
+		UntilHome();
 		JObject player = ServerPlayer();
 		Assert.Equal(before + coin + 100 * player["missions"]["1"].Count(), player["coin"].Value<int>());
 		Assert.Contains("\"N/A\"", Helper.LoadStringFromLocal(Helper.tagFishingResultSaving));
@@ -201,9 +168,9 @@ public class InGameTests
 		Assert.True(DirectionController.Instance.succeeded);
 		UntilTargets();
 		Assert.Equal(16, Coin());
-		Play.Do("wait 6.1");
+		Do("wait 6.1");
 		Assert.False(DirectionController.Instance.succeeded);
-		Assert.Equal(0f, Commands.Find("Canvas/TimerGauge/Gauge").transform.localScale.x);
+		Assert.Equal(0f, At("Canvas/TimerGauge/Gauge").transform.localScale.x);
 		TouchArmedCells();
 		Assert.Equal(16, Coin());
 	}
@@ -212,12 +179,12 @@ public class InGameTests
 	public void SpecialActions_CoinIsMultipliedByTheLureSkillFactor()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
-		EditPlayer(p => p["lures"][0]["skillLevel"] = 3);
+		NewPlayer("Taro");
+		ServerPlayer(p => p["lures"][0]["skillLevel"] = 3);
 		Helper.StoredTurorialState = new TurorialState() { progress = "EndFirstFishing" };
-		Play.Restart();
-		Play.Do("tap Home StartFishing");
-		Play.Do("wait 0.5");
+		Restart();
+		Do("tap Home StartFishing");
+		Do("wait 0.5");
 		UntilTargets();
 		TouchArmedCells();
 		Assert.Equal(7, Coin());
@@ -229,21 +196,21 @@ public class InGameTests
 	public void ResultPages_GoThroughMissionsAndLevelUpsBeforeHome()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
-		EditPlayer(p => { p["exp"] = 90; p["lures"][0]["exp"] = 90; });
+		NewPlayer("Taro");
+		ServerPlayer(p => { p["exp"] = 90; p["lures"][0]["exp"] = 90; });
 		Helper.StoredTurorialState = new TurorialState() { progress = "EndFirstFishing" };
-		Play.Do("tap Home StartFishing");
-		Play.Do("wait 0.5");
+		Do("tap Home StartFishing");
+		Do("wait 0.5");
 		Fish();
 		Assert.Equal(1f, Page("Result"));
-		Play.Do("tap " + Dialog + " OnCloseResultButtonPressed");
+		Do("tap " + Dialog + " OnCloseResultButtonPressed");
 		Assert.Equal(1f, Page("Missions"));
 		Assert.Equal(0f, Page("Result"));
-		Assert.Contains("ミッション", Shown(Dialog + "/DialogMover/Missions/MissionDetail/Detail(Clone)"));
-		Play.Do("tap " + Dialog + " OnCloseResultButtonPressed");
+		Assert.Contains("ミッション", Text(Dialog + "/DialogMover/Missions/MissionDetail/Detail(Clone)"));
+		Do("tap " + Dialog + " OnCloseResultButtonPressed");
 		Assert.Equal(1f, Page("LevelUp"));
-		Assert.Equal("プレイヤーレベル Lv.2 !!", Shown(Dialog + "/DialogMover/LevelUp/PlayerLevelUp/Description"));
-		Assert.Equal("ルアーレベル Lv.2 !!", Shown(Dialog + "/DialogMover/LevelUp/LureLevelUp/Description"));
+		Assert.Equal("プレイヤーレベル Lv.2 !!", Text(Dialog + "/DialogMover/LevelUp/PlayerLevelUp/Description"));
+		Assert.Equal("ルアーレベル Lv.2 !!", Text(Dialog + "/DialogMover/LevelUp/LureLevelUp/Description"));
 		Assert.Equal(1, CloseResult());
 		Assert.Equal("Home", Engine.sceneName);
 	}

@@ -4,54 +4,16 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 // The Boot and Title jobs, played as a player does, then the Title rules.
 public class TitleTests
 {
-	static string ServerFile { get { return Path.Combine(Environment.GetEnvironmentVariable("LUREGIRLS_SERVER"), "server.json"); } }
-
-	// The server's record of the only player, changed by edit when given.
-	static JObject Player(Action<JObject> edit = null)
-	{
-		JObject store = JObject.Parse(File.ReadAllText(ServerFile));
-		JObject player = ((JProperty)store["users"].First).Value["player"] as JObject;
-		if (edit != null) {
-			edit(player);
-			File.WriteAllText(ServerFile, store.ToString());
-		}
-		return player;
-	}
-
-	static bool Shown(string path)
-	{
-		return Commands.Find(path).GetComponent<RectTransform>().anchorMin.y < 1f;
-	}
-
-	static string Capture(Action play)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try {
-			play();
-		} finally {
-			Console.SetOut(console);
-		}
-		return output.ToString();
-	}
-
-	static void StartAtTitle()
-	{
-		Scenes.Register();
-		Engine.LoadScene("Boot");
-		Play.Do("wait 1");
-	}
-
 	// A result and a receipt left unsent when the game closed.
 	static void LeaveUnsent(string conditionId, bool pendingOnServer, string orderId)
 	{
 		if (pendingOnServer) {
-			Player(p => p["pending"][conditionId] = 450);
+			ServerPlayer(p => p["pending"][conditionId] = 450);
 		}
 		Helper.SaveStringToLocal(Helper.tagFishingResultSaving, "{\"conditionId\":\"" + conditionId + "\",\"isSucceeded\":true,\"lureId\":1,\"coin\":120}");
 		if (orderId != null) {
@@ -81,11 +43,11 @@ public class TitleTests
 		Support.Fresh();
 		Scenes.Register();
 		Engine.LoadScene("Boot");
-		Play.Do("wait 0");
+		Do("wait 0");
 		Assert.True(Shown("Boot/NowConnecting"));
 		Assert.NotNull(GameObject.Find("Safety Timer"));
 		Assert.NotNull(GameObject.Find("Oneday Timer"));
-		Play.Do("wait 0.3");
+		Do("wait 0.3");
 		Assert.Equal("Title", Engine.sceneName);
 		Assert.NotNull(GameObject.Find("ParseInitializer"));
 	}
@@ -96,24 +58,24 @@ public class TitleTests
 	{
 		Support.Fresh();
 		StartAtTitle();
-		Play.Do("tap Title LoadAccount");
-		Play.Do("wait 1");
+		Do("tap Title LoadAccount");
+		Do("wait 1");
 		Assert.True(Shown("Title/Background/PlayerNameBox"));
-		InputField field = Commands.Find("Title/Background/PlayerNameBox/Nickname").GetComponent<InputField>();
+		InputField field = At("Title/Background/PlayerNameBox/Nickname").GetComponent<InputField>();
 		foreach (string blank in new[] { "", " 　 " }) {
 			Engine.Run(() => field.Type(blank));
-			Play.Do("tap Title OnNicknameOkButtonPressed");
-			Play.Do("wait 1");
+			Do("tap Title OnNicknameOkButtonPressed");
+			Do("wait 1");
 			Assert.True(Shown("Title/Background/PlayerNameBox"));
-			Assert.Null(Player());
+			Assert.Null(ServerPlayer());
 		}
-		Play.Do("type Title/Background/PlayerNameBox/Nickname  Taro ");
-		Assert.Equal("Taro", Commands.Find("Title/Background/PlayerNameBox/Nickname/Text").GetComponent<Text>().text);
-		Play.Do("tap Title OnNicknameOkButtonPressed");
-		Play.UntilHome();
+		Do("type Title/Background/PlayerNameBox/Nickname  Taro ");
+		Assert.Equal("Taro", Text("Title/Background/PlayerNameBox/Nickname/Text"));
+		Do("tap Title OnNicknameOkButtonPressed");
+		UntilHome();
 		Assert.Equal("Home", Engine.sceneName);
 		Assert.Equal("Taro", PlayRecord.Instance.playerProf.nickname);
-		Assert.Equal("Taro", (string)Player()["nickname"]);
+		Assert.Equal("Taro", (string)ServerPlayer()["nickname"]);
 		Assert.Equal("Taro", Helper.LoadStringFromLocal("nickname"));
 		Assert.Equal(8, Helper.LoadStringFromLocal("handover").Length);
 	}
@@ -123,17 +85,17 @@ public class TitleTests
 	public void LaterStartSignsInRecoversStarsAndSendsWhatWasLeft()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
-		Player(p => p["energies"] = 4);
+		NewPlayer("Taro");
+		ServerPlayer(p => p["energies"] = 4);
 		string orderId = PaidOrder();
-		Play.Restart(() => {
+		Restart(() => {
 			LeaveUnsent("c1", true, orderId);
 			BackdateCriterion(17);
 		});
 		Assert.Equal("Home", Engine.sceneName);
-		Assert.Single(JObject.Parse(File.ReadAllText(ServerFile))["users"]);
+		Assert.Single(Server()["users"]);
 		Assert.Equal(3, PlayRecord.Instance.recoveredStars);
-		Assert.Equal(4 + 5, (int)Player()["energies"]);
+		Assert.Equal(4 + 5, (int)ServerPlayer()["energies"]);
 		Assert.Equal(1000 + 120 + 3 * 100, PlayRecord.Instance.playerProf.coin);
 		Assert.Equal("N/A", Helper.LoadStringFromLocal(Helper.tagFishingResultSaving).Split('"')[3]);
 		Assert.Equal("{\"receipts\":[]}", Helper.LoadStringFromLocal("receiptNote"));
@@ -145,8 +107,8 @@ public class TitleTests
 	public void HandoverMovesTheAccountToAnotherDeviceOnce()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
-		Player(p => p["coin"] = 4321);
+		NewPlayer("Taro");
+		ServerPlayer(p => p["coin"] = 4321);
 		string code = Helper.LoadStringFromLocal("handover");
 		HandOver(code);
 		Assert.Equal("Home", Engine.sceneName);
@@ -154,11 +116,11 @@ public class TitleTests
 		Assert.Equal(4321, PlayRecord.Instance.playerProf.coin);
 		string fresh = Helper.LoadStringFromLocal("handover");
 		Assert.NotEqual(code, fresh);
-		Assert.Equal(fresh, (string)((JProperty)JObject.Parse(File.ReadAllText(ServerFile))["users"].First).Value["handoverCode"]);
+		Assert.Equal(fresh, (string)((JProperty)Server()["users"].First).Value["handoverCode"]);
 		Assert.Equal("EndFirstFishing", Helper.StoredTurorialState.progress);
 		HandOver(code);
 		Assert.Equal("Title", Engine.sceneName);
-		Assert.Contains("(920)", Commands.Find("Title/ConnectionErrorDialog/AlertBox/Message").GetComponent<Text>().text);
+		Assert.Contains("(920)", Text("Title/ConnectionErrorDialog/AlertBox/Message"));
 	}
 
 	// The player types the code on a new device.
@@ -168,12 +130,12 @@ public class TitleTests
 		Engine.Reset();
 		Environment.SetEnvironmentVariable("LUREGIRLS_DATA", Support.NewFolder());
 		StartAtTitle();
-		Play.Do("tap Title EnterHandoverCode");
-		Play.Do("wait 0");
+		Do("tap Title EnterHandoverCode");
+		Do("wait 0");
 		Assert.True(Shown("Title/Background/HandoverCodeBox"));
-		Play.Do("type Title/Background/HandoverCodeBox/HandoverCode " + code);
-		Play.Do("tap Title OnHandoverOkButtonPressed");
-		Play.UntilHome();
+		Do("type Title/Background/HandoverCodeBox/HandoverCode " + code);
+		Do("tap Title OnHandoverOkButtonPressed");
+		UntilHome();
 	}
 
 	// J5
@@ -181,13 +143,13 @@ public class TitleTests
 	public void TheTextPopupAdClosesItsUnderlayOnTheFirstTitleOnly()
 	{
 		Support.Fresh();
-		string output = Capture(StartAtTitle);
+		string output = Printed(StartAtTitle);
 		Assert.Contains("Closed:SpotId", output);
 		Assert.Equal(1, PlayRecord.Instance.textPopupDisplayed);
 		Assert.False(Shown("Title/Mask"));
 		Engine.LoadScene("Title");
-		Play.Do("wait 0");
-		Assert.Null(Commands.Find("Title").GetComponent<IMobileTextPopupAd>());
+		Do("wait 0");
+		Assert.Null(At("Title").GetComponent<IMobileTextPopupAd>());
 	}
 
 	// J23
@@ -196,18 +158,18 @@ public class TitleTests
 	{
 		Support.Fresh();
 		StartAtTitle();
-		Play.Do("tap Title EnterHandoverCode");
-		Play.Do("type Title/Background/HandoverCodeBox/HandoverCode WRONG123");
-		Play.Do("tap Title OnHandoverOkButtonPressed");
-		Play.Do("wait 0.2");
+		Do("tap Title EnterHandoverCode");
+		Do("type Title/Background/HandoverCodeBox/HandoverCode WRONG123");
+		Do("tap Title OnHandoverOkButtonPressed");
+		Do("wait 0.2");
 		Assert.True(Shown("Title/ConnectionErrorDialog/AlertBox"));
-		Assert.Equal("引き継ぎコードが正しくないか、\n使用済みです\n(920)", Commands.Find("Title/ConnectionErrorDialog/AlertBox/Message").GetComponent<Text>().text);
-		Assert.Equal("タイトルへ", Commands.Find("Title/ConnectionErrorDialog/AlertBox/OK/Label").GetComponent<Text>().text);
-		Play.Do("tap Title/ConnectionErrorDialog/AlertBox OnConfirmButtonPressed");
-		Play.Do("wait 0.2");
+		Assert.Equal("引き継ぎコードが正しくないか、\n使用済みです\n(920)", Text("Title/ConnectionErrorDialog/AlertBox/Message"));
+		Assert.Equal("タイトルへ", Text("Title/ConnectionErrorDialog/AlertBox/OK/Label"));
+		Do("tap Title/ConnectionErrorDialog/AlertBox OnConfirmButtonPressed");
+		Do("wait 0.2");
 		Assert.Equal("Title", Engine.sceneName);
 		Assert.False(Shown("Title/ConnectionErrorDialog/AlertBox"));
-		Assert.Equal("", Commands.Find("Title/ConnectionErrorDialog/AlertBox/Message").GetComponent<Text>().text ?? "");
+		Assert.Equal("", Text("Title/ConnectionErrorDialog/AlertBox/Message") ?? "");
 	}
 
 	// J25
@@ -216,8 +178,8 @@ public class TitleTests
 	{
 		Support.Fresh();
 		StartAtTitle();
-		Play.Do("tap LogPush DeviceToken abc");
-		Play.Do("tap LogPush ReceiveCustomField {\"k\":1}");
+		Do("tap LogPush DeviceToken abc");
+		Do("tap LogPush ReceiveCustomField {\"k\":1}");
 		Assert.Equal("abc", LogPush.GetDeviceToken());
 		Assert.Equal("{\"k\":1}", LogPush.CustomeField);
 	}
@@ -228,9 +190,9 @@ public class TitleTests
 	public void TheReceiptIsSentBeforeTheResultAndBothBeforeHome()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
+		NewPlayer("Taro");
 		string orderId = PaidOrder();
-		string output = Capture(() => Play.Restart(() => LeaveUnsent("c1", true, orderId)));
+		string output = Printed(() => Restart(() => LeaveUnsent("c1", true, orderId)));
 		int profile = output.IndexOf("\"movieLimit\""), receipt = output.IndexOf("\"purchased\""), result = output.IndexOf("\"detailedScore\"");
 		Assert.True(profile >= 0 && profile < receipt && receipt < result, output);
 		Assert.Equal("Home", Engine.sceneName);
@@ -240,8 +202,8 @@ public class TitleTests
 	public void AResultAlreadySettledIsDroppedAndTheGameGoesOn()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
-		Play.Restart(() => LeaveUnsent("settled", false, null));
+		NewPlayer("Taro");
+		Restart(() => LeaveUnsent("settled", false, null));
 		Assert.Equal("Home", Engine.sceneName);
 		Assert.Equal(1000, PlayRecord.Instance.playerProf.coin);
 		Assert.Equal("N/A", Helper.LoadStringFromLocal(Helper.tagFishingResultSaving).Split('"')[3]);
@@ -251,11 +213,11 @@ public class TitleTests
 	public void AnUnknownAccountGetsTheConnectionMessage()
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
+		NewPlayer("Taro");
 		File.Delete(ServerFile);
-		Play.Restart();
+		Restart();
 		Assert.Equal("Title", Engine.sceneName);
-		Assert.EndsWith("再度アクセスしてください\n(101)", Commands.Find("Title/ConnectionErrorDialog/AlertBox/Message").GetComponent<Text>().text);
+		Assert.EndsWith("再度アクセスしてください\n(101)", Text("Title/ConnectionErrorDialog/AlertBox/Message"));
 		Assert.False(Shown("Title/NowConnecting"));
 	}
 
@@ -267,9 +229,9 @@ public class TitleTests
 	public void StarsRecoveredWhileAway(int energies, int minutesAway, int recovered, int minutesLeft)
 	{
 		Support.Fresh();
-		Play.NewPlayer("Taro");
-		Player(p => p["energies"] = energies);
-		Play.Restart(() => BackdateCriterion(minutesAway));
+		NewPlayer("Taro");
+		ServerPlayer(p => p["energies"] = energies);
+		Restart(() => BackdateCriterion(minutesAway));
 		Assert.Equal(recovered, PlayRecord.Instance.recoveredStars);
 		Assert.Equal(minutesLeft, (int)SafetyTimer.Instance.GetElapsedTime().TotalMinutes);
 	}
