@@ -150,6 +150,10 @@ public static class Commands
 		if (image != null && image.sprite != null) {
 			shown += " [" + image.sprite.name + "]";
 		}
+		Animator animator = t.GetComponent<Animator>();
+		if (animator != null && animator.lastTrigger != null) {
+			shown += " <" + animator.lastTrigger + ">";
+		}
 		Slider slider = t.GetComponent<Slider>();
 		if (slider != null) {
 			shown += " (" + slider.value + ")";
