@@ -131,7 +131,11 @@ public class HomeTests
 	public void MissionListShowsTheCurrentLuresMissions()
 	{
 		Support.Fresh();
-		Returning(Achieved(1));
+		// Every lure but lure 2 at the top skill level: the ticket drawn below gives lure 2.
+		Returning(p => {
+			Achieved(1)(p);
+			p["lures"] = new JArray(new[] { 1, 3, 4, 5, 6, 7, 8 }.Select(id => JObject.FromObject(new { lureId = id, skillLevel = 6 })));
+		});
 		Do("tap Canvas/Mission ShowWithSound");
 		Assert.True(Shown("Canvas/Mission"));
 		Assert.Equal("bgm04", Sound.currentBgm);
@@ -142,6 +146,20 @@ public class HomeTests
 		Assert.Equal("ブラックバスを釣る", items[0].transform.Find("Mission Text").GetComponent<Text>().text);
 		Do("tap Canvas/Mission HideWithSound");
 		Assert.False(Shown("Canvas/Mission"));
+
+		// A lure just drawn, once selected, shows its own missions.
+		Do("tap Canvas/Gacha UseTicket");
+		Do("wait 0");
+		Do("tap Home HideGachaReportDialog");
+		Do("tap Home ShowLureSelectorDialog");
+		Do("wait 0");
+		Do("tap Canvas/LureSelector/Slider/Page(Clone)/Node2 OnFocused");
+		Do("tap Canvas/LureSelector OnLureSelected");
+		Do("tap Home RequestProfileUpdate");
+		Do("tap Canvas/Mission ShowWithSound");
+		Assert.Equal(2, Record.playerProf.lureId);
+		Assert.Equal(new[] { "mission-clear02", "mission-clear02", "mission-clear02" },
+			All<MissionListItem>("Canvas/Mission/Missions").Select(i => i.transform.Find("ClearMark").GetComponent<Image>().sprite.name));
 	}
 
 	[Fact]

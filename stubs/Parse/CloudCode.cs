@@ -190,7 +190,7 @@ namespace Parse
 			}
 			return new {
 				player = Prof(p), bestRecord = Best(p), totalRank = TotalRank(s, p), lures = p.lures,
-				lureMissionsList = p.lures.Select(l => LureMissions(p, l.lureId)).ToList(),
+				lureMissionsList = Enumerable.Range(1, MaxLure).Select(id => LureMissions(p, id)).ToList(),
 				weather = Weather(), informations = s.informations, mails = p.mails, movieLimit = 3
 			};
 		}
