@@ -173,6 +173,8 @@ public class InGameTests
 		Assert.Equal(0f, At("Canvas/TimerGauge/Gauge").transform.localScale.x);
 		TouchArmedCells();
 		Assert.Equal(16, Coin());
+		Fish();
+		Assert.Equal(PlayRecord.Instance.fishingCondition.bodyLengthOnFailed, PlayRecord.Instance.lastRecord.bodyLength);
 	}
 
 	[Fact]

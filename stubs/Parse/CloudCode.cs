@@ -323,7 +323,7 @@ namespace Parse
 			}
 			p.pending.Remove(conditionId);
 			if (!succeeded) {
-				bodyLength = 0;
+				bodyLength = bodyLength * 2 / 3;	// the condition's bodyLengthOnFailed
 			}
 			Lure lure = p.lures.First(l => l.lureId == lureId);
 			int weight = (int)Math.Round(0.0000115 * bodyLength * bodyLength * bodyLength);
@@ -338,10 +338,8 @@ namespace Parse
 			}
 			lure.exp += acquiredExp;
 			lure.level = Math.Min(25, 1 + lure.exp / 100);
-			if (succeeded) {
-				p.castCount++;
-				p.catches.Add(new Catch { t = Now(), weight = weight, bodyLength = bodyLength, score = score });
-			}
+			p.castCount++;
+			p.catches.Add(new Catch { t = Now(), weight = weight, bodyLength = bodyLength, score = score });
 
 			// Missions: 1 catch a bass, 2 a bass of 40 cm or more, 3 earn 100 coins in one fishing.
 			List<int> done = Achieved(p, lureId);
