@@ -48,10 +48,11 @@ public class GameController : MonoBehaviour
 	void Next()
 	{
 		step++;
+		if (firstFishing && step > 0 && script[step - 1] == "Cut:End Fishing") {
+			// "Cut:End Fishing" moves out once the result is sent: the tutorial is done, as Title counts it.
+			Helper.StoredTurorialState = new TurorialState() { progress = "EndFirstFishing" };
+		}
 		if (step == script.Length) {
-			if (firstFishing) {
-				Helper.StoredTurorialState = new TurorialState() { progress = "EndFirstFishing" };
-			}
 			SceneManager.LoadScene("Home");
 		} else if (script[step].StartsWith("x:")) {
 			flickTargetMaker.StartDirection(script[step]);

@@ -90,6 +90,7 @@ public class InGameTests
 		Assert.NotEmpty(At("Canvas/FlickTargetMaker").GetComponentsInChildren<FlickTarget>());
 		int touched = Fish();
 		Assert.Equal(3 * 5 + 2 * touched, Coin());
+		Assert.Equal("EndFirstFishing", Helper.StoredTurorialState.progress);	// the result is sent: quitting now keeps it
 		Assert.Equal(2, CloseResult());
 		Assert.Equal("Home", Engine.sceneName);
 		Assert.True(Tutorial.Instance.EndFirstFishing());
