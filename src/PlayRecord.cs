@@ -29,7 +29,19 @@ public class PlayRecord : MonoBehaviour
 	private const string TAG_HIDDEN_INFORMATIONS = "hiddenInformations";
 
 	// サーバーから受け取る状態
-	public PlayerProf playerProf = new PlayerProf();
+	private PlayerProf playerProf_ = new PlayerProf();
+	public PlayerProf playerProf
+	{
+		get { return playerProf_; }
+		set
+		{
+			// 満タンの間の時間は回復に数えない。満タンから減ったら新しく5分を数え始める
+			if (playerProf_.energies + recoveredStars >= 10) {
+				SafetyTimer.Instance.ResetCriterionTime();
+			}
+			playerProf_ = value;
+		}
+	}
 	public PlayerLure[] lures = new PlayerLure[0];
 	public PlayerLure playerLure;
 	public PlayerMail[] mails = new PlayerMail[0];

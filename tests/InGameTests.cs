@@ -179,6 +179,23 @@ public class InGameTests
 	}
 
 	[Fact]
+	public void Stars_TimeAtFullStarsEarnsNothing_TheStarSpentStartsAFreshTimer()
+	{
+		Support.Fresh();
+		Helper.StoredTurorialState = new TurorialState() { progress = "EndFirstFishing" };
+		NewPlayer("Taro");
+		Do("wait 600");
+		Do("tap Home StartFishing");
+		Do("wait 0.5");
+		Fish();
+		CloseResult();
+		Do("wait 1");
+		Assert.Equal("Home", Engine.sceneName);
+		Assert.Equal(9, PlayRecord.Instance.playerProf.energies + PlayRecord.Instance.recoveredStars);
+		Assert.StartsWith("4:", Text("Canvas/Header/Stars/Recovery"));	// 5:00 from the star spent, less the fishing
+	}
+
+	[Fact]
 	public void SpecialActions_CoinIsMultipliedByTheLureSkillFactor()
 	{
 		Support.Fresh();
