@@ -49,7 +49,7 @@ public static class Commands
 		}
 	}
 
-	// "A/B/C": the root named A (the first found), then its descendants by path.
+	// "A/B/C": the root named A (the first found), then its descendants by path; "B#2" is the second B among its siblings.
 	public static GameObject Find(string path)
 	{
 		string[] parts = path.Split(new[] { '/' }, 2);
@@ -60,12 +60,25 @@ public static class Commands
 			if (parts.Length == 1) {
 				return root;
 			}
-			Transform child = root.transform.Find(parts[1]);
+			Transform child = root.transform;
+			foreach (string part in parts[1].Split('/')) {
+				child = child != null ? Child(child, part) : null;
+			}
 			if (child != null) {
 				return child.gameObject;
 			}
 		}
 		return null;
+	}
+
+	// "name", or "name#n": the n-th child of that name, counting from 1.
+	static Transform Child(Transform parent, string part)
+	{
+		int hash = part.LastIndexOf('#'), n;
+		if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n)) {
+			return parent.Find(part);
+		}
+		return parent.Cast<Transform>().Where(t => t.name == part.Substring(0, hash)).Skip(n - 1).FirstOrDefault();
 	}
 
 	// The longest run of words from words[1] that names an object (names may hold spaces); its word count in used.
