@@ -199,7 +199,6 @@ public class CloudCodeInvoker : MonoBehaviour
 
 			{
 				StartCoroutine("WaitForRetry");
-				StartConnection();
 			}
 			else {
 				var exceptions = CloudCodeException.CreateWithParseErrorResponse();
@@ -244,8 +243,8 @@ public class CloudCodeInvoker : MonoBehaviour
 	public virtual void OnConnectionFailed(Task<System.Collections.Generic.IDictionary<string, object>> t)
 	{
 		var exceptions = CloudCodeException.CreateWithParseException();
-        foreach (var e in t.Exception.InnerExceptions) {
-        	exceptions.parseExceptions.Add(e as ParseException);
+        foreach (var e in t.Exception.InnerExceptions.OfType<ParseException>()) {
+        	exceptions.parseExceptions.Add(e);
         }
 
 		if (cbOnFailed != null) {
@@ -262,5 +261,6 @@ public class CloudCodeInvoker : MonoBehaviour
     	retryCount_++;
 		var wait = UnityEngine.Random.Range(0.9f, 1.9f);
        	yield return new WaitForSeconds(wait);
+		StartConnection();
     }
 }

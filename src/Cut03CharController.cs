@@ -167,7 +167,7 @@ public class Cut03CharController : CutScequencer
         TweenPos.Tween(
             this.gameObject, 
             0.24f, 
-            new Vector3(0.0f, 0.0f, 0.0f),
+            new Vector3(0.0f, 80.0f, 0.0f),
             new Vector3(STAGE_WING_END_X, 0.0f, 0.0f),
             TweenMain.Style.Once, 
             TweenMain.Method.EaseOut, 

@@ -92,6 +92,6 @@ public class Cut06CharController : CutScequencer {
 	}
 	
 	void Seq5() {
-		TweenPos.Tween(gameObject, 0.24f, new Vector3(0, 0, 0), new Vector3(STAGE_WING_END_X, 0, 0), TweenMain.Style.Once, TweenMain.Method.EaseOut, OnPhaseFinished, CSpace.Anchored);
+		TweenPos.Tween(gameObject, 0.24f, new Vector3(0, 60f, 0), new Vector3(STAGE_WING_END_X, 0, 0), TweenMain.Style.Once, TweenMain.Method.EaseOut, OnPhaseFinished, CSpace.Anchored);
 	}
 }

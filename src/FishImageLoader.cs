@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 using FlatBuffers;
 
@@ -57,7 +58,7 @@ public class FishImageLoader : MonoBehaviour
 
     public GameObject LoadImage(string imageCode, bool firstCall=false)
     {
-        if (!imageCode_.Equals(imageCode)) // キューの先頭と異なるコードが来た。
+        if (!imageCode_.Equals(imageCode)) // キューの末尾と異なるコードが来た。
         {
             // 魚オブジェクトを生成
             RectTransform rt = (RectTransform)Instantiate(template);
@@ -107,9 +108,9 @@ public class FishImageLoader : MonoBehaviour
 
             return rt.gameObject;
         }
-        else // キューの先頭と同じコードが来た
+        else // キューの末尾と同じコードが来た
         {
-            return queue_.Peek().gameObject;
+            return queue_.Last().gameObject;
         }
     }
 

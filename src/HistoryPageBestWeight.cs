@@ -7,6 +7,6 @@ public class HistoryPageBestWeight : MonoBehaviour {
 		PlayRecord record = PlayRecord.Instance;
 		Text text = this.transform.Find ("Text (R)").GetComponent<Text> ();
 		record.bestRecord.weights.Sort ();
-		text.text = String.Format("{0:#,0}", record.bestRecord.weights [record.bestRecord.weights.Count - 1]) + " g";
+		text.text = record.bestRecord.weights.Count > 0 ? String.Format("{0:#,0}", record.bestRecord.weights [record.bestRecord.weights.Count - 1]) + " g" : "--- g";
 	}
 }

@@ -41,6 +41,7 @@ public class IMobileInterstitialController : MonoBehaviour
    	public void ActivateAdView(UnityAction onClosed)
    	{
    		cbOnClosed.AddListener(onClosed);
+   		Show();
 
    		adComponent = gameObject.GetComponent<IMobileInterstitialAd>();
    		if (adComponent == null) {
@@ -54,7 +55,6 @@ public class IMobileInterstitialController : MonoBehaviour
    			// 表示
    			ShowAd();
    		}
-   		Show();
    	}
 
    	public void Show()

@@ -5,7 +5,7 @@ public class MailBoxContentSlider : MonoBehaviour {
 	public void ResetContentSliderPosition() {
 		// Content slider positions to top
 		RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
-		Vector3 pos = rectTransform.transform.position;
-		rectTransform.transform.position = new Vector3(pos.x, 0, pos.z);
+		Vector3 pos = rectTransform.transform.localPosition;
+		rectTransform.transform.localPosition = new Vector3(pos.x, 0, pos.z);
 	}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Parse;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// 保存済みのアカウントでParseにログインする
@@ -13,8 +14,8 @@ public class SigninInvoker : CloudCodeInvoker
 		{
 			if (t.IsFaulted) {
 				var exceptions = CloudCodeException.CreateWithParseException();
-				foreach (var e in t.Exception.InnerExceptions) {
-					exceptions.parseExceptions.Add(e as ParseException);
+				foreach (var e in t.Exception.InnerExceptions.OfType<ParseException>()) {
+					exceptions.parseExceptions.Add(e);
 				}
 				cbOnFailed(exceptions);
 			} else {

@@ -100,6 +100,7 @@ public class StoryModeContentSlider : MonoBehaviour {
 			var layoutGroup = gameObject.GetComponent<VerticalLayoutGroup>();
 			LayoutElement layoutElement = testClone.GetComponent<LayoutElement>();
 			contentHeight_ = layoutGroup.spacing + layoutElement.preferredHeight;
+			GameObject.Destroy(testClone.gameObject);
 		}
 		return contentHeight_.Value;
 	}

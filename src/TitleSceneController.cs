@@ -227,6 +227,9 @@ public class TitleSceneController : MonoBehaviour
 			// コネクションエラーダイアログ表示処理
             if (connectionErrorDialog != null)
             {
+                foreach (CloudCodeInvoker invoker in invokers.Values) {
+                    Destroy(invoker);
+                }
                 invokers.Clear();
                 connectionErrorDialog.ShowDialog(errorJson);
             }
@@ -526,7 +529,7 @@ public class TitleSceneController : MonoBehaviour
 	
 	protected IEnumerator WaitForLoggedIn()
 	{
-		while(ParseUser.CurrentUser.IsAuthenticated)
+		while(!ParseUser.CurrentUser.IsAuthenticated)
 		{
 			yield return null;
 		}

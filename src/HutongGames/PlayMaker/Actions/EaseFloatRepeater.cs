@@ -45,6 +45,8 @@ namespace HutongGames.PlayMaker.Actions
             float _val = _elapsed / _time;
             _val = Mathf.Max(0f, _val);
             _val = Mathf.Min(1f, _val);
+            if (reverse.Value)
+                _val = 1f - _val;
 
             float _final = ((toValue.Value - fromValue.Value) * _val) + fromValue.Value;
             floatVariable.Value = _final;
