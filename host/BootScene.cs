@@ -2,7 +2,7 @@ using UnityEngine;
 using B = Build;
 
 // The "Boot" scene.
-public static partial class BootScene
+public static class BootScene
 {
 	public static void Build()
 	{

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Make = Build;
 
 // The "InGame" scene: the fishing directions, the 3x3 flick cells, the result dialog and the "Game Controller".
-public static partial class InGameScene
+public static class InGameScene
 {
 	public static void Build()
 	{

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using B = Build;
 
 // The "Title" scene.
-public static partial class TitleScene
+public static class TitleScene
 {
 	public static void Build()
 	{
