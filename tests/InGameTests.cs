@@ -79,7 +79,7 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void J7_TheFirstFishingIsTheTutorialWithoutTimerAndEndsIt()
+	public void TheFirstFishingIsTheTutorialWithoutTimerAndEndsIt()
 	{
 		Support.Fresh();
 		ToInGame(true);
@@ -98,7 +98,7 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void J9_FishingPlaysScenesFlicksAndCutIns()
+	public void FishingPlaysScenesFlicksAndCutIns()
 	{
 		Support.Fresh();
 		ToInGame(false);
@@ -113,7 +113,7 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void J10_TheResultIsSavedSentShownAndHomeShowsIt()
+	public void TheResultIsSavedSentShownAndHomeShowsIt()
 	{
 		Support.Fresh();
 		ToInGame(false);
@@ -137,7 +137,7 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void J10_AFailedSendIsKeptAndSentOnTheNextStart()
+	public void AFailedSendIsKeptAndSentOnTheNextStart()
 	{
 		Support.Fresh();
 		ToInGame(false);

@@ -36,7 +36,6 @@ public class TitleTests
 		Helper.SaveStringToLocal("criterionTime", UnbiasedTime.Instance.Now().AddMinutes(-minutes).ToBinary().ToString());
 	}
 
-	// J1
 	[Fact]
 	public void BootShowsProcessingStartsTimersAndLoadsTitle()
 	{
@@ -52,7 +51,6 @@ public class TitleTests
 		Assert.NotNull(GameObject.Find("ParseInitializer"));
 	}
 
-	// J2
 	[Fact]
 	public void FirstStartCreatesAnAccountWithTheNicknameTyped()
 	{
@@ -80,7 +78,6 @@ public class TitleTests
 		Assert.Equal(8, Helper.LoadStringFromLocal("handover").Length);
 	}
 
-	// J3
 	[Fact]
 	public void LaterStartSignsInRecoversStarsAndSendsWhatWasLeft()
 	{
@@ -102,7 +99,6 @@ public class TitleTests
 		Assert.Equal("EndFirstFishing", Helper.StoredTurorialState.progress);
 	}
 
-	// J4
 	[Fact]
 	public void HandoverMovesTheAccountToAnotherDeviceOnce()
 	{
@@ -138,7 +134,6 @@ public class TitleTests
 		UntilHome();
 	}
 
-	// J5
 	[Fact]
 	public void TheTextPopupAdClosesItsUnderlayOnTheFirstTitleOnly()
 	{
@@ -152,7 +147,6 @@ public class TitleTests
 		Assert.Null(At("Title").GetComponent<IMobileTextPopupAd>());
 	}
 
-	// J23
 	[Fact]
 	public void ARefusedCallShowsTheServerMessageAndTheButtonGoesBackToTitle()
 	{
@@ -172,7 +166,6 @@ public class TitleTests
 		Assert.Equal("", Text("Title/ConnectionErrorDialog/AlertBox/Message") ?? "");
 	}
 
-	// J25
 	[Fact]
 	public void ThePushPluginsDeviceTokenIsKept()
 	{
