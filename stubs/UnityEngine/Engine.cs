@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly List<Object> doomed = new List<Object>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<(Type, string), MethodInfo> plain = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> callbacks = new Dictionary<(Type, string), MethodInfo>();
 		static readonly Scheduler scheduler = new Scheduler();
 		static int frame, depth;
 		static string pendingScene;
@@ -185,8 +185,8 @@ namespace UnityEngine
 		{
 			MethodInfo m;
 			lock (gate)
-				if (!plain.TryGetValue((c.GetType(), name), out m))
-					plain[(c.GetType(), name)] = m = c is MonoBehaviour ? Methods(c.GetType(), name).FirstOrDefault(x => x.GetParameters().Length == 0) : null;
+				if (!callbacks.TryGetValue((c.GetType(), name), out m))
+					callbacks[(c.GetType(), name)] = m = c is MonoBehaviour ? Methods(c.GetType(), name).FirstOrDefault(x => x.GetParameters().Length == 0) : null;
 			if (m != null) Call(m, c, null);
 		}
 
