@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// The Home jobs, played as a signed-in player: taps are the messages the scene's buttons send.
+// The Home scene, played as a signed-in player: taps are the messages the scene's buttons send.
 public class HomeTests
 {
 	// A player past the first fishing (the device marked as the game marks it then); `edit` changes the server's
@@ -286,7 +286,7 @@ public class HomeTests
 		Assert.Contains("OpenURL: https://mobile.twitter.com/StudioAccount", Printed(() => Do("tap Home OpenTwitter")));
 	}
 
-	// The rules the jobs rest on.
+	// The rules the scene rests on.
 
 	[Fact]
 	public void ServerRefusalsBecomeTheirAlerts()

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using net.dallelin.scenarioconverter.model;
 
-// The lookups the jobs rest on, over the shipped master data.
+// The lookups the scenes rest on, over the shipped master data.
 public class MasterDataTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
 
-// Rules the jobs rest on, through PlayRecord as the game calls it.
+// Rules the scenes rest on, through PlayRecord as the game calls it.
 public class PlayRecordTests
 {
 	// Home's star panel counter, which calls OnStarRecovered every frame.

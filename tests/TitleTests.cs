@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// The Boot and Title jobs, played as a player does, then the Title rules.
+// The Boot and Title scenes, played as a player does, then the Title rules.
 public class TitleTests
 {
 	// A result and a receipt left unsent when the game closed.
