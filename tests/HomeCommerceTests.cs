@@ -10,7 +10,6 @@ using static Play;
 // Home: gacha, shop, mail, rankings and the error dialog, as a signed-in player uses them.
 public class HomeCommerceTests
 {
-	// The host's tap cannot name a path with spaces ("Sale List Dialog"): the same message, sent directly.
 	static void Press(string path)
 	{
 		GameObject go = At(path);
