@@ -267,7 +267,7 @@ public class HomeTests
 		Support.Fresh();
 		Returning(p => p["energies"] = 3);
 		Assert.Equal(3, StarsOn());
-		Do("wait 300");
+		Do("wait " + RecoveryTimeCounter.LIMIT_SECONDS);
 		Assert.Equal(1, Record.recoveredStars);
 		Assert.Equal(4, StarsOn());
 		Do("tap Canvas/Header/Stars OnMovieAdFinished");
