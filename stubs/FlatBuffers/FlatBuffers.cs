@@ -13,14 +13,14 @@ namespace FlatBuffers
 		protected int bb_pos;
 		protected ByteBuffer bb;
 
-		Google.FlatBuffers.Table T { get { return new Google.FlatBuffers.Table(bb_pos, bb); } }
+		Google.FlatBuffers.Table Inner { get { return new Google.FlatBuffers.Table(bb_pos, bb); } }
 
-		protected int __offset(int vtableOffset) { return T.__offset(vtableOffset); }
-		protected int __indirect(int offset) { return T.__indirect(offset); }
-		protected string __string(int offset) { return T.__string(offset); }
-		protected int __vector_len(int offset) { return T.__vector_len(offset); }
-		protected int __vector(int offset) { return T.__vector(offset); }
-		protected ArraySegment<byte>? __vector_as_arraysegment(int offset) { return T.__vector_as_arraysegment(offset); }
+		protected int __offset(int vtableOffset) { return Inner.__offset(vtableOffset); }
+		protected int __indirect(int offset) { return Inner.__indirect(offset); }
+		protected string __string(int offset) { return Inner.__string(offset); }
+		protected int __vector_len(int offset) { return Inner.__vector_len(offset); }
+		protected int __vector(int offset) { return Inner.__vector(offset); }
+		protected ArraySegment<byte>? __vector_as_arraysegment(int offset) { return Inner.__vector_as_arraysegment(offset); }
 	}
 
 	public struct Offset<T> where T : class
