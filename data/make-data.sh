@@ -25,7 +25,7 @@ make() {
 	name=$(basename "$1" .json).bytes
 	mkdir -p "$3"
 	case "$name" in
-	*ompressed*) bpe "$TMP/$name" "$3/$name" ;;
+	*[Cc]ompressed*) bpe "$TMP/$name" "$3/$name" ;;
 	*) cp "$TMP/$name" "$3/$name" ;;
 	esac
 }
