@@ -139,7 +139,7 @@ public class PlayRecord : MonoBehaviour
 	{
 		long fragments = (long)Math.Truncate(SafetyTimer.Instance.GetElapsedTime().TotalMinutes) / RecoveryTimeCounter.LIMIT_MINUTES;
 		int maxapplied = Math.Max(0, 10 - (playerProf.energies + recoveredStars));
-		SaveRecoveredStars(recoveredStars + (int)Math.Min((long)maxapplied, fragments));
+		SaveRecoveredStars(recoveredStars + (int)Math.Min(maxapplied, fragments));
 		SafetyTimer.Instance.ResetCriterionTimeWithCarryOver(-surplusMinutes);
 	}
 }
