@@ -91,9 +91,9 @@ public class PlayRecord : MonoBehaviour
 		return Array.FindAll(lm.missions, m => m.a).Length;
 	}
 
-	public void StoreInformations(ServiceInformation[] a)
+	public void StoreInformations(ServiceInformation[] received)
 	{
-		informations = a;
+		informations = received;
 	}
 
 	public bool HasInformations()
