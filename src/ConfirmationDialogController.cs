@@ -42,7 +42,7 @@ public class ConfirmationDialogController : MonoBehaviour {
 	}
 
 	public void OnOkButtonPressed() {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
 		this.Hide();
 		if (null != this.homeController && !String.IsNullOrEmpty (this.itemId)) {
 			if (!InAppPurchaseModule.Purchaser.Instance.BuyConsumable (this.itemId)) {
@@ -52,7 +52,7 @@ public class ConfirmationDialogController : MonoBehaviour {
 	}
 
 	public void OnCancelButtonPressed() {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
 		this.Hide();
 	}
 }

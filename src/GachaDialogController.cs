@@ -15,7 +15,7 @@ public class GachaDialogController : MonoBehaviour {
 	}
 
 	public void ShowWithSound () {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
 		Show ();
 	}
 	public void Show() {
@@ -27,19 +27,19 @@ public class GachaDialogController : MonoBehaviour {
 		Helper.HideContent(this.gameObject);
 	}
 	public void OnCloseButtonPressed() {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
 		this.Hide();
 	}
 	public void UseCoin() {
 		if (null != this.homeController) {
-			SoundController.Instance.PlaySE (0);
+			SoundController.Instance.PlaySE (SE.BUTTON);
 			this.homeController.InvokeDrawLureLotsByCoin ("coin");
 		}
 	}
 
 	public void UseTicket() {
 		if (null != this.homeController) {
-			SoundController.Instance.PlaySE (0);
+			SoundController.Instance.PlaySE (SE.BUTTON);
 			this.homeController.InvokeDrawLureLotsByTicket ("ticket");
 		}
 	}

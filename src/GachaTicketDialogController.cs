@@ -32,7 +32,7 @@ public class GachaTicketDialogController : MonoBehaviour {
 	}
 
 	public void ShowWithSound () {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
 		Show ();
 	}
 	public void Show() {
@@ -43,13 +43,13 @@ public class GachaTicketDialogController : MonoBehaviour {
 		Helper.HideContent(this.gameObject);
 	}
 	public void OnCloseButtonPressed() {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
 		this.Hide();
 	}
 
 	public void OnItemSelected(GachaTicketItemController item) {
 		if (null != this.confirmationDialog) {
-			SoundController.Instance.PlaySE (0);
+			SoundController.Instance.PlaySE (SE.BUTTON);
 			this.confirmationDialog.contentType = "ticket";
 			this.confirmationDialog.Show (item.productId);
 		}

@@ -282,7 +282,7 @@ public class HomeController : MonoBehaviour
 
     public void RequestProfileUpdate()
     {
-        SoundController.Instance.PlaySE(0); 
+        SoundController.Instance.PlaySE(SE.BUTTON); 
         InactivateLureSelectorDialog();
         HideLureSelectorDialog();
     }
@@ -338,7 +338,7 @@ public class HomeController : MonoBehaviour
         GameObject saleListDialog = GameObject.Find("Sale List Dialog");
         if (saleListDialog != null)
         {
-            SoundController.Instance.PlaySE(0); 
+            SoundController.Instance.PlaySE(SE.BUTTON); 
             saleListDialog.SendMessage("Show", SendMessageOptions.DontRequireReceiver);
         }
     }
@@ -348,7 +348,7 @@ public class HomeController : MonoBehaviour
         GameObject gachaListDialog = GameObject.Find("Gacha Ticket Dialog");
         if (gachaListDialog != null)
         {
-            SoundController.Instance.PlaySE(0); 
+            SoundController.Instance.PlaySE(SE.BUTTON); 
             gachaListDialog.SendMessage("Show", SendMessageOptions.DontRequireReceiver);
         }
     }
@@ -372,7 +372,7 @@ public class HomeController : MonoBehaviour
 
     public void ShowLureSelectorDialog()
     {
-        SoundController.Instance.PlaySE(0); 
+        SoundController.Instance.PlaySE(SE.BUTTON); 
         SoundController.Instance.PlayBGM(1);
         lureSelectorDialog.SendMessage("ShowDialog",SendMessageOptions.DontRequireReceiver );
     }
@@ -395,7 +395,7 @@ public class HomeController : MonoBehaviour
     {
         if (mailDialogController != null)
         {
-            SoundController.Instance.PlaySE(0);
+            SoundController.Instance.PlaySE(SE.BUTTON);
             mailDialogController.Show();
         }
     }
@@ -765,7 +765,7 @@ public class HomeController : MonoBehaviour
 
     public void HideGachaReportDialog()
     {
-        SoundController.Instance.PlaySE(0);
+        SoundController.Instance.PlaySE(SE.BUTTON);
         // update panel
         UpdateLurePanel();
         // hide dialog
@@ -788,7 +788,7 @@ public class HomeController : MonoBehaviour
 
     public void HidePurchaseReportDialog()
     {
-        SoundController.Instance.PlaySE(0);
+        SoundController.Instance.PlaySE(SE.BUTTON);
         // update panel
         UpdateStarPanel();
         UpdateLurePanel();
@@ -818,7 +818,7 @@ public class HomeController : MonoBehaviour
 
     public void HideNoInformationDialog()
     {
-        SoundController.Instance.PlaySE(0);
+        SoundController.Instance.PlaySE(SE.BUTTON);
         // hide dialog
         reportDialog.Hide();
     }

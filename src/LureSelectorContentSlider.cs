@@ -269,7 +269,7 @@ public class LureSelectorContentSlider : MonoBehaviour {
 
 	// This method is executed when plev button is pressed.
 	public void OnPrevPageButtonPressed() {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
         ToPrevPage();
     }
 
@@ -284,7 +284,7 @@ public class LureSelectorContentSlider : MonoBehaviour {
 	
 	// This method is executed when next button is pressed.
 	public void OnNextPageButtonPressed() {
-        SoundController.Instance.PlaySE (0);
+        SoundController.Instance.PlaySE (SE.BUTTON);
         ToNextPage();
     }
 

@@ -38,7 +38,7 @@ public class LureSelectorController : MonoBehaviour {
 	 */
 	public void OnLureSelected() {
 		if (focusedLureId > 0) {
-			SoundController.Instance.PlaySE (0);
+			SoundController.Instance.PlaySE (SE.BUTTON);
 			PlayRecord dbInstance = PlayRecord.Instance;
 
 			if (dbInstance != null) {

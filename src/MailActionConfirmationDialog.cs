@@ -21,7 +21,7 @@ public class MailActionConfirmationDialog : MonoBehaviour {
 	}
 
 	public void OnOkButtonPressed() {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
         if (parentDialogController != null) {
             parentDialogController.OnConfirmationDialogClosed(ids_);
         }
@@ -29,7 +29,7 @@ public class MailActionConfirmationDialog : MonoBehaviour {
 	}
 
 	public void OnCancelButtonPressed() {
-		SoundController.Instance.PlaySE (0);
+		SoundController.Instance.PlaySE (SE.BUTTON);
         if (parentDialogController != null) {
             parentDialogController.OnConfirmationDialogClosed(null);
         }

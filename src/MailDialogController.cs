@@ -109,7 +109,7 @@ public class MailDialogController : MonoBehaviour
 	// ãéãããããå¥ç
 	public void OnCloseButtonPressed ()
 	{
-		SoundController.Instance.PlaySE(0);
+		SoundController.Instance.PlaySE(SE.BUTTON);
 
 		Hide ();
 	}
@@ -141,7 +141,7 @@ public class MailDialogController : MonoBehaviour
 	// æªå¥åã®åå¾ãã¯ãªãã¯ãããã
 	public void OnReceiveButtonPressed ()
 	{
-		SoundController.Instance.PlaySE(0);
+		SoundController.Instance.PlaySE(SE.BUTTON);
 
 		var items = GetComponentsInChildren<MailItemController>();
 		var objectIds = new List<string>();
@@ -155,7 +155,7 @@ public class MailDialogController : MonoBehaviour
 
 	// ãæå®ã®ã¡ã¼ã«ãåå¾
 	public void OnItemSelected (MailItemController item) {
-		SoundController.Instance.PlaySE(0);
+		SoundController.Instance.PlaySE(SE.BUTTON);
 
 		var objectIds = new List<string> ();
 		objectIds.Add (item.mailObjectId);

@@ -31,7 +31,7 @@ public class MissionModeDialog : MonoBehaviour
 	public void HideWithSound () {
 		SoundController.Instance.PlayBGMById( "bgm01" );
 		SoundController.Instance.StopVoice ();
-		SoundController.Instance.PlaySE(0);
+		SoundController.Instance.PlaySE(SE.BUTTON);
 
 		Hide ();
 	}
@@ -60,7 +60,7 @@ public class MissionModeDialog : MonoBehaviour
 	
 	private void ChangeView (string mode) {
 		SoundController.Instance.StopVoice ();
-		SoundController.Instance.PlaySE(0);
+		SoundController.Instance.PlaySE(SE.BUTTON);
 		BroadcastMessage ("UpdateMissionModeView", mode, SendMessageOptions.DontRequireReceiver);
 	}
 }

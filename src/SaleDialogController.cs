@@ -59,7 +59,7 @@ public class SaleDialogController : MonoBehaviour
 
     public void OnCloseButtonPressed()
     {
-        SoundController.Instance.PlaySE(0);
+        SoundController.Instance.PlaySE(SE.BUTTON);
         Hide();
     }
 
@@ -67,7 +67,7 @@ public class SaleDialogController : MonoBehaviour
     {
         if (confirmationDialog != null)
         {
-            SoundController.Instance.PlaySE(0);
+            SoundController.Instance.PlaySE(SE.BUTTON);
             confirmationDialog.contentType = "energy";
             confirmationDialog.Show(item.productId);
         }

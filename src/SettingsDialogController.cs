@@ -11,7 +11,7 @@ public class SettingsDialogController : MonoBehaviour
 
     public void ShowWithSound()
     {
-        SoundController.Instance.PlaySE(0);
+        SoundController.Instance.PlaySE(SE.BUTTON);
         Show();
     }
 
@@ -24,7 +24,7 @@ public class SettingsDialogController : MonoBehaviour
 
     public void HideWithSound()
     {
-        SoundController.Instance.PlaySE(0);
+        SoundController.Instance.PlaySE(SE.BUTTON);
         SoundController.Instance.SaveSettings();
         Hide();
     }

@@ -71,7 +71,7 @@ public class StoryListView : MonoBehaviour
 	//-------------------------------
 	// ããããæ¼ããããï¼
 	public void OnStorySelected (StoryListItem item) {
-		SoundController.Instance.PlaySE(0);
+		SoundController.Instance.PlaySE(SE.BUTTON);
 		storyView.SendMessage ("ShowStory", item.itemId);
 	}
 	

@@ -267,7 +267,7 @@ public class TitleSceneController : MonoBehaviour
     // アカウントの確認処理を開始
     public void LoadAccount()
 	{
-        SoundController.Instance.PlaySE(0);
+        SoundController.Instance.PlaySE(SE.BUTTON);
         phase = Phase.ProcessingLoadAccount;
         username = Helper.username;
 		password = Helper.password;
