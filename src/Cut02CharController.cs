@@ -113,7 +113,7 @@ public class Cut02CharController : CutScequencer
     // 右へ退場
     void Seq5()
     {
-        TweenPos.Tween(gameObject, 0.24f, new Vector3(0.0f, 0.0f, 0.0f), new Vector3(960.0f, 0.0f, 0.0f),
+        TweenPos.Tween(gameObject, 0.24f, new Vector3(0.0f, 0.0f, 0.0f), new Vector3(STAGE_WING_END_X, 0.0f, 0.0f),
             TweenMain.Style.Once, TweenMain.Method.EaseOut, OnPhaseFinished,
             CSpace.Anchored);
     }

@@ -56,7 +56,7 @@ public class FlickTargetMaker : MonoBehaviour
                         elapsed += Time.deltaTime;
                         TimerGauge.Instance.Progress(elapsed);
 
-                        if (elapsed >= 6f)
+                        if (elapsed >= TimerGauge.TIME_LIMIT)
                         {
                             running = false;
                             OnDirectionFailed();

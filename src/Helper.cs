@@ -55,13 +55,13 @@ public class Helper {
 			}
 		}
 		set {
-			SaveStringToLocal("videoad", JsonUtility.ToJson(value));
+			SaveStringToLocal(tagVideoAdHistory, JsonUtility.ToJson(value));
 		}
 	}
 
 	public static TurorialState StoredTurorialState {
 		get {
-			String storedTutorialState = LoadStringFromLocal("tutorial");
+			String storedTutorialState = LoadStringFromLocal(tagTutorial);
 			if (string.IsNullOrEmpty (storedTutorialState)) {
 				return new TurorialState ();
 			} else {
@@ -69,7 +69,7 @@ public class Helper {
 			}
 		}
 		set {
-			SaveStringToLocal ("tutorial", JsonUtility.ToJson (value));
+			SaveStringToLocal (tagTutorial, JsonUtility.ToJson (value));
 		}
 	}
 

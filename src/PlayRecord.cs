@@ -25,7 +25,7 @@ public class PlayRecord : MonoBehaviour
 	#endregion
 
 	private const int MAX_LURE = 8;
-	private const string TAG_RECOVERED_STARS = "rs";
+	public const string TAG_RECOVERED_STARS = "rs";
 	private const string TAG_HIDDEN_INFORMATIONS = "hiddenInformations";
 
 	// サーバーから受け取る状態

@@ -22,7 +22,7 @@ public class TimerGauge : MonoBehaviour
 	}
 	#endregion
 
-	private const float TIME_LIMIT = 6f;
+	public const float TIME_LIMIT = 6f;
 
 	// 残り時間を localScale.x で表すゲージ
 	public RectTransform gauge;

@@ -141,7 +141,7 @@ public class TitleSceneController : MonoBehaviour
 		else if(phase == Phase.CheckRecovery)
 		{
             RemoveInvoker("fetchProfile");
-            int fragment = 5;
+            int fragment = RecoveryTimeCounter.LIMIT_MINUTES;
             PlayRecord record = PlayRecord.Instance;
             record.LoadRecoveredStars();
             print("energies:" + record.playerProf.energies + ", recoveredStars:" + record.recoveredStars);
@@ -492,7 +492,7 @@ public class TitleSceneController : MonoBehaviour
         Helper.SaveStringToLocal(Helper.tagHandover, handoverCode);
 
         SafetyTimer.Instance.ResetCriterionTime();
-        Helper.SaveStringToLocal("rs", string.Empty);
+        Helper.SaveStringToLocal(PlayRecord.TAG_RECOVERED_STARS, string.Empty);
         Helper.InvalidateFishingResultSaving();
         Helper.InvalidateCachedReceipt();
 
