@@ -33,7 +33,7 @@ public class ActiveTourDailyRecords : MonoBehaviour
         int empty = MAX_ROWS - weights.Count;
         for (int i = 0; i < empty; i++)
         {
-            RectTransform item = GameObject.Instantiate(template) as RectTransform;
+            RectTransform item = GameObject.Instantiate(template);
             item.gameObject.SetActive(true);
             item.SetParent(this.transform, false);
             item.SetAsFirstSibling();
@@ -53,7 +53,7 @@ public class ActiveTourDailyRecords : MonoBehaviour
         int total = 0;
         for (int i = 0; i < weights.Count; i++)
         {
-            RectTransform item = GameObject.Instantiate(template) as RectTransform;
+            RectTransform item = GameObject.Instantiate(template);
             item.gameObject.SetActive(true);
             item.SetParent(this.transform, false);
             item.SetAsFirstSibling();
@@ -71,7 +71,7 @@ public class ActiveTourDailyRecords : MonoBehaviour
             }
         }
 
-        RectTransform summary = GameObject.Instantiate(template) as RectTransform;
+        RectTransform summary = GameObject.Instantiate(template);
         summary.gameObject.SetActive(true);
         summary.SetParent(this.transform, false);
         if (day.Equals("day1"))

@@ -6,8 +6,8 @@ public class ActiveTourPeriod : MonoBehaviour
     public void RefreshRankingProgress()
     {
         ServerMeasureTime serverMeasureTime = PlayRecord.Instance.serverMeasureTime;
-        System.DateTime measureTime = new System.DateTime(1970, 1, 1).AddTicks(System.Convert.ToInt64(serverMeasureTime.measure) * 10000);
-        System.DateTime currentTime = new System.DateTime(1970, 1, 1).AddTicks(System.Convert.ToInt64(serverMeasureTime.current) * 10000);
+        System.DateTime measureTime = new System.DateTime(1970, 1, 1).AddTicks(serverMeasureTime.measure * 10000);
+        System.DateTime currentTime = new System.DateTime(1970, 1, 1).AddTicks(serverMeasureTime.current * 10000);
         print("mt: " + measureTime.ToString());
         print("ct: " + currentTime.ToString());
         long totalDays = (serverMeasureTime.current - serverMeasureTime.measure) / (24 * 60 * 60 * 1000);

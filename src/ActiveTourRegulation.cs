@@ -6,8 +6,6 @@ public class ActiveTourRegulation : MonoBehaviour
     public void RefreshRankingProgress()
     {
         ServerMeasureTime serverMeasureTime = PlayRecord.Instance.serverMeasureTime;
-        System.DateTime measureTime = new System.DateTime(1970, 1, 1).AddTicks(System.Convert.ToInt64(serverMeasureTime.measure) * 10000);
-        System.DateTime currentTime = new System.DateTime(1970, 1, 1).AddTicks(System.Convert.ToInt64(serverMeasureTime.current) * 10000);
         long totalDays = (serverMeasureTime.current - serverMeasureTime.measure) / (24 * 60 * 60 * 1000);
         long index = (totalDays % (2 * 6)) + 1;
         int availableDays = (index % 2 == 0) ? 2 : 1;

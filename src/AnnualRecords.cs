@@ -26,7 +26,7 @@ public class AnnualRecords : MonoBehaviour
         int cursor = 0;
         for( int i =0; i < MAX_ROWS; i++)
         {
-            RectTransform item = GameObject.Instantiate(template) as RectTransform;
+            RectTransform item = GameObject.Instantiate(template);
             item.gameObject.SetActive(true);
             item.SetParent(this.transform, false);
 

@@ -12,7 +12,7 @@ public class AnnualRecordsPeriod : MonoBehaviour
         var fiscalYear      = GetFiscalYear(playRecord.annualRecords);
         long fiscalYearMs   = (long)((fiscalYear - 1) * 12) * (24*60*60) * 1000;
         long criterionYear  = serverMeasure.measure + fiscalYearMs;
-        var measureTime     = new DateTime(1970, 1, 1).AddTicks(System.Convert.ToInt64(criterionYear) * 10000);
+        var measureTime     = new DateTime(1970, 1, 1).AddTicks(criterionYear * 10000);
         var measureTimeEnd  = measureTime.AddDays(11);
         DateTime convertedMeasureTime   = measureTime.AddHours(9).Date;
         DateTime convertedMeasureTimeEnd= measureTimeEnd.AddHours(9).Date;

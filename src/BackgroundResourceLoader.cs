@@ -33,7 +33,7 @@ public class BackgroundResourceLoader : MonoBehaviour
 	public GameObject LoadBackground (int backgroundId)
 	{
 		if (backgroundId_ != backgroundId) {
-			RectTransform newOne = Instantiate (template) as RectTransform;
+			RectTransform newOne = Instantiate (template);
 			newOne.gameObject.SetActive (true);
 			newOne.SetParent (template.parent.transform, false);
 			newOne.SetAsFirstSibling ();

@@ -61,9 +61,9 @@ public class FishImageLoader : MonoBehaviour
         if (!imageCode_.Equals(imageCode)) // キューの末尾と異なるコードが来た。
         {
             // 魚オブジェクトを生成
-            RectTransform rt = (RectTransform)Instantiate(template);
+            RectTransform rt = Instantiate(template);
             rt.gameObject.SetActive(true);
-            rt.SetParent(((RectTransform)template.parent).transform, false);
+            rt.SetParent(template.parent, false);
             rt.SetAsFirstSibling();
 
             FishSpriteProperty document = GetFishImageProperty(imageCode);

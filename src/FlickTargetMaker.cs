@@ -74,7 +74,7 @@ public class FlickTargetMaker : MonoBehaviour
 
             for (int n = 9, i = 0; i < n; i++)
             {
-                var rt = (RectTransform)Instantiate(placeholderTemplate);
+                var rt = Instantiate(placeholderTemplate);
                 rt.name = string.Format("Placeholder ({0})", i + 1);
                 rt.gameObject.SetActive(true);
                 rt.SetParent(placeholderRoot.transform, false);
@@ -124,7 +124,7 @@ public class FlickTargetMaker : MonoBehaviour
                     var target = targeting[i];
                     targets_.Add(target.gameObject);
 
-                    var rt = (RectTransform)Instantiate(template);
+                    var rt = Instantiate(template);
                     rt.gameObject.SetActive(true);
                     rt.SetParent(target.transform.parent, false);
                     rt.localPosition = Vector3.zero;

@@ -48,8 +48,7 @@ public class IMobileTextPopupAd : MonoBehaviour
     void imobileSdkAdsSpotDidClose(string jsonText)
     {
         print("Closed:SpotId:" + jsonText);
-        var jo = JsonUtility.FromJson<IMobileCallbackArg>(jsonText);
-        var spotId = jo.spotid.ToString();
+        var spotId = JsonUtility.FromJson<IMobileCallbackArg>(jsonText).spotid;
         if (IMOBILE_TEXTPOPUP_SID.Equals(spotId)) {
         	OnTextPopupAdClosed.Invoke(spotId);
         }

@@ -17,7 +17,7 @@ public class LastTourDailyRecord : MonoBehaviour
         int total = playRecord.activeTourRecord.total;
 
         // day 1
-        RectTransform item = GameObject.Instantiate(template) as RectTransform;
+        RectTransform item = GameObject.Instantiate(template);
         item.gameObject.SetActive(true);
         item.SetParent(this.transform, false);
 
@@ -28,7 +28,7 @@ public class LastTourDailyRecord : MonoBehaviour
         t2.text = string.Format("{0:#,0} g", day1);
 
         // day 2
-        item = GameObject.Instantiate(template) as RectTransform;
+        item = GameObject.Instantiate(template);
         item.gameObject.SetActive(true);
         item.SetParent(this.transform, false);
 
@@ -39,7 +39,7 @@ public class LastTourDailyRecord : MonoBehaviour
         t2.text = string.Format("{0:#,0} g", day2);
 
         // total
-        item = GameObject.Instantiate(template) as RectTransform;
+        item = GameObject.Instantiate(template);
         item.gameObject.SetActive(true);
         item.SetParent(this.transform, false);
 

@@ -13,7 +13,7 @@ public class LastTourPeriod : MonoBehaviour
         long serial = (playRecord.activeTourRecord.fiscalYear - 1) * 12 + ((playRecord.activeTourRecord.tourId % 100) - 1);
         long tour = serverMeasure.measure + (serial * (1 * 24 * 60 * 60 * 1000));
 
-        DateTime measureTime = new DateTime(1970, 1, 1).AddTicks(System.Convert.ToInt64(tour) * 10000);
+        DateTime measureTime = new DateTime(1970, 1, 1).AddTicks(tour * 10000);
         DateTime convertedMeasureTime = measureTime.AddHours(9).Date;
 
         Text period = GetComponent<Text>();

@@ -20,7 +20,7 @@ public class LastTourRankers : MonoBehaviour
         PlayRecord playRecord = PlayRecord.Instance;
         for (int i = 0; i < MAX_ROWS; i++)
         {
-            RectTransform item = GameObject.Instantiate(template) as RectTransform;
+            RectTransform item = GameObject.Instantiate(template);
             item.gameObject.SetActive(true);
             item.SetParent(this.transform, false);
 

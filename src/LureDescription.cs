@@ -25,7 +25,7 @@ public class LureDescription : MonoBehaviour {
             depthToStrDic.Add(3, "水底");
 
             StringBuilder profileStr = new StringBuilder();
-            profileStr.Append("ねらい：").Append(depthToStrDic[(int)lureProfile.Depth])
+            profileStr.Append("ねらい：").Append(depthToStrDic[lureProfile.Depth])
                         .Append("\n");
             profileStr.Append("種類：").Append(lureProfile.LureType)
                     .Append("\n");

@@ -37,7 +37,7 @@ public class LureProfileController : MonoBehaviour {
 			trans = transform.Find("Lure Level Gauge/Gauge Base/Ratio");
 			if (trans != null) {
 				Text textComponent = trans.GetComponentInChildren<Text>();
-				textComponent.text = (exprateOnLureLevel * (float)100.0).ToString("F1") + "%";
+				textComponent.text = (exprateOnLureLevel * 100f).ToString("F1") + "%";
 			}
 
 			// Shows percentage gauge on 'Lvl/Exp' gauge.

@@ -74,7 +74,7 @@ public class LureSelectorContentSlider : MonoBehaviour {
 			for (int i = 0; i < maxPage; i++)
 			{
 				// Instantiate LurePage and set cloned gameobject to LureSelectorContentSlider.
-				GameObject instance = GameObject.Instantiate(template) as GameObject;
+				GameObject instance = GameObject.Instantiate(template);
 				LureSelectorContent lureSelectorContent = instance.GetComponent<LureSelectorContent>();
 				if (lureSelectorContent != null)
 				{

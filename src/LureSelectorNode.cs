@@ -29,18 +29,18 @@ public class LureSelectorNode : MonoBehaviour {
 	public void UpdateFocusedLure(int id) {
 		Image targetImage = transform.Find("Focused").GetComponent<Image>();
 		if (lureId == id) {
-			targetImage.gameObject.GetComponent<Image>().color = Color.white;
+			targetImage.color = Color.white;
 		} else {
-			targetImage.gameObject.GetComponent<Image>().color = Color.clear;
+			targetImage.color = Color.clear;
 		}
 	}
 
 	public void UpdateSelectedLure(int id) {
 		Image targetImage = transform.Find("Using").GetComponent<Image>();
 		if (lureId == id) {
-			targetImage.gameObject.GetComponent<Image>().color = Color.white;
+			targetImage.color = Color.white;
 		} else {
-			targetImage.gameObject.GetComponent<Image>().color = Color.clear;
+			targetImage.color = Color.clear;
 		}
 	}
 }

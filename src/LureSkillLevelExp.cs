@@ -18,7 +18,7 @@ public class LureSkillLevelExp : MonoBehaviour {
             Transform trans = transform.Find("Ratio");
             if (trans != null) {
                 Text textComponent = trans.GetComponentInChildren<Text>();
-                textComponent.text = (exprate * (float)100.0).ToString("F1") + "%";
+                textComponent.text = (exprate * 100f).ToString("F1") + "%";
             }
 
             // Shows percentage gauge on 'Skill Lvl/Skill Exp' gauge.

@@ -31,7 +31,7 @@ public class MailContentIcon : MonoBehaviour
 
 			if (item != null && itemId.StartsWith("ITEM-COIN")) {
 				var image = this.GetComponent<Image>();
-				image.sprite = ConsoleUtil.Instance.GetSprite("coin");;
+				image.sprite = ConsoleUtil.Instance.GetSprite("coin");
 				image.color = Color.white;
 			}
 

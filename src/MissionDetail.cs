@@ -86,7 +86,7 @@ public class MissionDetail : MonoBehaviour {
 	}
 
 	private RectTransform CloneTemplate() {
-		RectTransform clone = Instantiate(this.template) as RectTransform;
+		RectTransform clone = Instantiate(this.template);
 		clone.gameObject.SetActive(true);
 		clone.SetParent(this.transform);
 		clone.localPosition = Vector3.zero;

@@ -11,7 +11,7 @@ public class MissionReportContentSlider : MonoBehaviour {
 		PlayRecord record = PlayRecord.Instance;
 		if (record.achievedMissions.Length > 0) {
 			foreach (AchievedMission achievedMission in record.achievedMissions) {
-				RectTransform clone = Instantiate(this.template) as RectTransform;
+				RectTransform clone = Instantiate(this.template);
 				clone.gameObject.SetActive(true);
 				clone.SetParent(this.transform, false);
 				

@@ -27,7 +27,7 @@ public class SaleDialogController : MonoBehaviour
                 continue;
             }
 
-            RectTransform item = (RectTransform)Instantiate(template);
+            RectTransform item = Instantiate(template);
             item.gameObject.SetActive(true);
             item.SetParent(content.transform, false);
 

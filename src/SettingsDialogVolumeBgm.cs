@@ -7,6 +7,6 @@ public class SettingsDialogVolumeBgm : MonoBehaviour {
      {
          SoundSettings s = SoundController.Instance.settings;
          Slider slider = GetComponent<Slider>();
-         slider.value = (float)s.volumeBgm;
+         slider.value = s.volumeBgm;
      }
 }

@@ -7,6 +7,6 @@ public class SettingsDialogVolumeSe : MonoBehaviour {
 	{
 		SoundSettings s = SoundController.Instance.settings;
 		Slider slider = GetComponent<Slider>();
-		slider.value = (float)s.volumeSe;
+		slider.value = s.volumeSe;
 	}
 }

@@ -7,6 +7,6 @@ public class SettingsDialogVolumeVoice : MonoBehaviour {
 	{
 		SoundSettings s = SoundController.Instance.settings;
 		Slider slider = GetComponent<Slider>();
-		slider.value = (float)s.volumeVoice;
+		slider.value = s.volumeVoice;
 	}
 }

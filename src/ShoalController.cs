@@ -26,7 +26,7 @@ public class ShoalController : MonoBehaviour {
 		int count = ((level / 2) * (level / 2)) + 5 + Random.Range(0, 4);
 		for (int i = 0; i < count; ++i) {
 			int index = Random.Range(0, 3);
-			RectTransform clone = Instantiate(this.templates[index]) as RectTransform;
+			RectTransform clone = Instantiate(this.templates[index]);
 			clone.gameObject.SetActive(true);
 			clone.SetParent(this.templates[index].parent.transform, false);
 			clone.SendMessage("StartSwiming", i % 3, SendMessageOptions.DontRequireReceiver);

@@ -14,10 +14,10 @@ public class StarContainer : MonoBehaviour {
     {
         for (int i = 0; i < 10; i++)
         {
-            RectTransform o = (RectTransform) Instantiate(template);
-            o.gameObject.SetActive(true);
-            o.SetParent(transform, false);
-            o.name = i.ToString();
+            RectTransform star = Instantiate(template);
+            star.gameObject.SetActive(true);
+            star.SetParent(transform, false);
+            star.name = i.ToString();
         }
     }
 

@@ -155,7 +155,7 @@ public class TitleSceneController : MonoBehaviour
                 if(fragments > 0)
                 {
                     long residual = (long)Math.Truncate(elapse.TotalMinutes) % fragment;
-                    int counts = (int)Math.Min((long)maxapplied, fragments);
+                    int counts = (int)Math.Min(maxapplied, fragments);
                     record.SaveRecoveredStars(record.recoveredStars + counts);
                     print("recoveredStars:" + record.recoveredStars);
 

@@ -29,7 +29,7 @@ public class TotalRankingRankersRecord : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             // インスタンス化
-            RectTransform rectTransform = Instantiate(template) as RectTransform;
+            RectTransform rectTransform = Instantiate(template);
             // 表示する
             rectTransform.gameObject.SetActive(true);
             // 親オブジェクトの指定
