@@ -13,7 +13,6 @@ public class CurrentLureSd : MonoBehaviour
     #region Public Method
     public void RefreshRankingPanel()
     {
-        var turorialState = Helper.StoredTurorialState;
         if (Tutorial.Instance.PreFirstStory())
         {
             Animator anim2 = GetComponent<Animator>();

@@ -13,7 +13,7 @@ public class Cut01BackForeController : CutScequencer
     // Update is called once per frame
     void Update()
     {
-        bool hasNext = this.NextAction();
+        this.NextAction();
     }
 
     public void StoreRootController(GameObject go)

@@ -12,7 +12,7 @@ public class Cut02BackForeController : CutScequencer
     // Update is called once per frame
     void Update()
     {
-        bool hasNext = this.NextAction();
+        this.NextAction();
     }
 
     public void StoreRootController(GameObject go)

@@ -11,7 +11,7 @@ public class Cut05BackForeController : CutScequencer
 
     void Update()
     {
-        bool hasNext = this.NextAction();
+        this.NextAction();
     }
 
     public void StoreRootController(GameObject go)

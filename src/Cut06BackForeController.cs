@@ -8,7 +8,7 @@ public class Cut06BackForeController : CutScequencer {
 	
 	// Update is called once per frame
 	void Update () {
-		bool	dqFlag = NextAction();
+		NextAction();
 	}
 	
 	public void StoreRootController(GameObject go) {

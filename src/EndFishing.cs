@@ -22,7 +22,7 @@ public class EndFishing : DirectionActor {
 		content_ = content;
 		
 		LoadResources(content_);
-		TweenAnchor ta = TweenAnchor.Tween(gameObject, 0.36f, new Vector4(0.0f, 1.0f, 1.0f, 2.0f), new Vector4(0.0f, 0.0f, 1.0f, 1.0f), TweenMain.Style.Once, TweenMain.Method.EaseOut, OnMoveInCompleted);
+		TweenAnchor.Tween(gameObject, 0.36f, new Vector4(0.0f, 1.0f, 1.0f, 2.0f), new Vector4(0.0f, 0.0f, 1.0f, 1.0f), TweenMain.Style.Once, TweenMain.Method.EaseOut, OnMoveInCompleted);
 	}
 	
 	public override void OnMoveInCompleted() {

@@ -89,16 +89,15 @@ public class FishImageLoader : MonoBehaviour
                 img.color = new Color(1f, 1f, 1f, 0f);
             }
 
-            RectTransform ok = img.GetComponent<RectTransform>();
             float ratio = document.Ratio / 100f;
             // 向きを設定
             if (document.ReverseFlag)
             {
-                ok.localScale = new Vector3(-1f * ratio, 1f * ratio, ratio);
+                rt.localScale = new Vector3(-1f * ratio, 1f * ratio, ratio);
             }
             else
             {
-                ok.localScale = new Vector3(1f * ratio, 1f * ratio, ratio);
+                rt.localScale = new Vector3(1f * ratio, 1f * ratio, ratio);
             }
             
             // キューに追加

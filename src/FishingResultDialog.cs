@@ -26,7 +26,6 @@ public class FishingResultDialog : DirectionActor {
 			contentQueue.Enqueue("missions");
 		}
 		
-		bool showLevelUp = false;
 		int playerLevel = pr.playerProf.level;
 		// プレイヤーレベルが上がってない場合は 0 (非アクティブ) にする
 		if (playerLevel <= DirectionController.Instance.prevPlayerLevel) {

@@ -10,7 +10,6 @@ public class MissionModeNumberOfAchieved : MonoBehaviour
 	// è¡¨ç¤º
 	//-------------------------------
 	public void UpdateMissionModeView (string target) {
-		var missions = PlayRecord.Instance;
 		var total = PlayRecord.Instance.playerProf.lureId == 1 ? 52 : 51;
 		var text = this.GetComponent<Text> ();
 		text.text = string.Format ("ミッション達成数 {0, 2}/{1, 2}", PlayRecord.Instance.GetNumberOfAchievedMission (), 

@@ -56,7 +56,7 @@ public class Tutorial02FingerController : CutScequencer
 
 	void Seq1Move ()
 	{
-		UI.TweenPos tween = UI.TweenPos.Tween (gameObject, 0.36f, 
+		UI.TweenPos.Tween (gameObject, 0.36f, 
 			                   new Vector3 (from.x, from.y, 0), 
 			                   new Vector3 (to.x, to.y, 0), 
 			                   UI.TweenMain.Style.Once, 

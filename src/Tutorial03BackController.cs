@@ -81,7 +81,7 @@ public class Tutorial03BackController : CutScequencer
 
 	void Seq1 ()
 	{
-		UI.TweenPos tween = UI.TweenPos.Tween (gameObject, 0.24f, 
+		UI.TweenPos.Tween (gameObject, 0.24f, 
 			                   new Vector3 (-640, 0, 0), 
 			                   new Vector3 (0, 0, 0), 
 			                   UI.TweenMain.Style.Once, 
@@ -95,7 +95,7 @@ public class Tutorial03BackController : CutScequencer
 
 	void Seq3 ()
 	{
-		UI.TweenPos tween = UI.TweenPos.Tween (gameObject, 0.24f, 
+		UI.TweenPos.Tween (gameObject, 0.24f, 
 			                   new Vector3 (0, 0, 0), 
 			                   new Vector3 (640, 0, 0), 
 			                   UI.TweenMain.Style.Once, 

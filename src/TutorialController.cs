@@ -79,7 +79,7 @@ public class TutorialController : MonoBehaviour {
 
 	public void Next() {
 		if (previousProc.Count > 0) {
-			ExplanationId explanationId = previousProc.Dequeue();
+			previousProc.Dequeue();
 			Image image = mask.GetComponent<Image>();
 			image.color = new Color(0f, 0f, 0f, 0.5625f);
 			image.raycastTarget = true;
