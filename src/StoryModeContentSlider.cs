@@ -11,9 +11,9 @@ public class StoryModeContentSlider : MonoBehaviour {
 	public RectTransform template;
 	public RectTransform storyController;
 
-	private string[] startLureSelectorSliderTimer = new string[] { "TIMER", "Start StoryModeContent Auto Move Timer" };
-	private string[] stopLureSelectorSlider = new string[] { "FSM", "StoryModeContent Slider Idle" };
-	private string[] stopLureSelectorSliderTimer = new string[] { "TIMER", "End StoryModeContent Auto Move" };
+	private string[] startStoryModeSliderTimer = new string[] { "TIMER", "Start StoryModeContent Auto Move Timer" };
+	private string[] stopStoryModeSlider = new string[] { "FSM", "StoryModeContent Slider Idle" };
+	private string[] stopStoryModeSliderTimer = new string[] { "TIMER", "End StoryModeContent Auto Move" };
 
 	private FsmEventIgniter fsmMediator_;
 
@@ -169,11 +169,11 @@ public class StoryModeContentSlider : MonoBehaviour {
 		float actualHeight = CalcContentActualSize();
 		float duration = AUTOMOVE_DURATION * (Mathf.Abs(scrollEndY_ - scrollStartY_) / actualHeight);
 		fsmMediator_.SetFloat("TIMER", "Duration", duration);
-		fsmMediator_.Ignite(startLureSelectorSliderTimer);
+		fsmMediator_.Ignite(startStoryModeSliderTimer);
 	}
 	
 	private void StopAutoMove() {
-		fsmMediator_.Ignite(stopLureSelectorSlider);
-		fsmMediator_.Ignite(stopLureSelectorSliderTimer);
+		fsmMediator_.Ignite(stopStoryModeSlider);
+		fsmMediator_.Ignite(stopStoryModeSliderTimer);
 	}
 }
