@@ -5,8 +5,8 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// Script ON the character performance in cut2.
-/// cut2でのキャラクター演出の Script。
+/// Script ON the character performance in cut 1.
+/// cut1でのキャラクター演出の Script。
 /// </summary>
 public class Cut01CharController : CutScequencer
 {

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Script on the  background performance in Cut1.
-/// cut1での背景演出 Script
+/// Script on the  background performance in cut 2.
+/// cut2での背景演出 Script
 /// </summary>
 public class Cut02BackController : CutScequencer
 {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 
 /// <summary>
-/// cut1でのキャラクター演出の Script。
+/// cut2でのキャラクター演出の Script。
 /// </summary>
 public class Cut02CharController : CutScequencer
 {

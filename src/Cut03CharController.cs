@@ -4,7 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// cut1でのキャラクター演出の Script。
+/// cut3でのキャラクター演出の Script。
 /// </summary>
 public class Cut03CharController : CutScequencer
 {
