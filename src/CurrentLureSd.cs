@@ -15,16 +15,16 @@ public class CurrentLureSd : MonoBehaviour
     {
         if (Tutorial.Instance.PreFirstStory())
         {
-            Animator anim2 = GetComponent<Animator>();
-            anim2.SetTrigger("Hide");
+            Animator animator = GetComponent<Animator>();
+            animator.SetTrigger("Hide");
         }
         else
         {
             Image image = GetComponent<Image>();
             image.sprite = ConsoleUtil.Instance.GetSdLureImage(PlayRecord.Instance.playerProf.lureId);
             
-            Animator anim2 = GetComponent<Animator>();
-            anim2.SetTrigger("Show");
+            Animator animator = GetComponent<Animator>();
+            animator.SetTrigger("Show");
         }
     }
 

@@ -48,10 +48,10 @@ public class FishImageLoader : MonoBehaviour
 
         bytes_ = bytes_ ?? Helper.LoadMasterDataAsByteArray("MasterDatas/FishSpriteProperties.bytes");
         ByteBuffer bb = new ByteBuffer(bytes_);
-        FishSpritePropertyList fishspriteProperties_ = FishSpritePropertyList.GetRootAsFishSpritePropertyList(bb);
-        for (int i = 0; i < fishspriteProperties_.DocumentsLength; i++)
+        FishSpritePropertyList properties = FishSpritePropertyList.GetRootAsFishSpritePropertyList(bb);
+        for (int i = 0; i < properties.DocumentsLength; i++)
         {
-            FishSpriteProperty property = fishspriteProperties_.GetDocuments(i);
+            FishSpriteProperty property = properties.GetDocuments(i);
             fishSpriteProperties_.Add(property.Arg, property);
         }
     }

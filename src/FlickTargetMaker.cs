@@ -147,34 +147,34 @@ public class FlickTargetMaker : MonoBehaviour
         if (command.EndsWith("[Sp]"))
         {
             ByteBuffer bb = new ByteBuffer(targetTables);
-            InputTargets soa = InputTargets.GetRootAsInputTargets(bb);
+            InputTargets patterns = InputTargets.GetRootAsInputTargets(bb);
 
             // 何番のスペシャルパターンを取るか決める
-            int idx = Random.Range(0, soa.DocumentsLength);
+            int idx = Random.Range(0, patterns.DocumentsLength);
 
-            InputTarget it = soa.GetDocuments(idx);
+            InputTarget pattern = patterns.GetDocuments(idx);
 
-            TargetIgniter[] tai = new TargetIgniter[it.IndexesLength];
+            TargetIgniter[] special = new TargetIgniter[pattern.IndexesLength];
 
-            for (int i = 0; i < tai.Length; i++)
+            for (int i = 0; i < special.Length; i++)
             {
-                tai[i] = targets[it.GetIndexes(i) - 1];
+                special[i] = targets[pattern.GetIndexes(i) - 1];
             }
 
-            return tai;
+            return special;
         }
  
-        int[] gm = new int[8] { 0, 1, 2, 3, 4, 5, 6, 7};
+        int[] cells = new int[8] { 0, 1, 2, 3, 4, 5, 6, 7};
 
         for (int i = 0; i < 50; i++)
         {
-            int a = Random.Range(0, gm.Length);
-            int b = Random.Range(0, gm.Length);
+            int a = Random.Range(0, cells.Length);
+            int b = Random.Range(0, cells.Length);
 
-            int tmp = gm[a];
+            int tmp = cells[a];
 
-            gm[a] = gm[b];
-            gm[b] = tmp;
+            cells[a] = cells[b];
+            cells[b] = tmp;
         }
 
         command = command.Replace("F_", string.Empty).Replace("R", string.Empty);
@@ -187,19 +187,19 @@ public class FlickTargetMaker : MonoBehaviour
             target = 3;
         }
 
-        int[] ra = new int[target];
-        System.Array.Copy(gm, ra, target);
+        int[] picked = new int[target];
+        System.Array.Copy(cells, picked, target);
 
-        System.Array.Sort(ra);
+        System.Array.Sort(picked);
 
-        TargetIgniter[] t1 = new TargetIgniter[target];
+        TargetIgniter[] ignited = new TargetIgniter[target];
 
-        for (int i = 0; i < t1.Length; i++)
+        for (int i = 0; i < ignited.Length; i++)
         {
-            t1[i] = targets[ra[i]];
+            ignited[i] = targets[picked[i]];
         }
 
-        return t1;
+        return ignited;
     }
 
     public void OnTargetPointed(GameObject target)

@@ -19,10 +19,10 @@ public class ItemDescription : MonoBehaviour {
         if(itemId.StartsWith("ITEM-TICKET"))
         {
             string[] items = itemId.Split('-');   
-            int numStars = 1;         
-            int.TryParse( items[2], out numStars );
+            int numTickets = 1;         
+            int.TryParse( items[2], out numTickets );
             Text text = GetComponent<Text>();
-            text.text = string.Format("✕{0,2}枚 {1,4}円", numStars, itemMaster.Price); 
+            text.text = string.Format("✕{0,2}枚 {1,4}円", numTickets, itemMaster.Price); 
         }
     }
 }

@@ -37,9 +37,9 @@ public class MissionListView : MonoBehaviour
 				instance.gameObject.SetActive(true);
 				instance.SetParent(content.transform, false);
 
-				var transform = instance.transform.Find ("Mission Text");
-				if (transform != null) {
-					var text = transform.GetComponent<Text> ();
+				var missionText = instance.transform.Find ("Mission Text");
+				if (missionText != null) {
+					var text = missionText.GetComponent<Text> ();
 					if (string.IsNullOrEmpty (missionMaster.Caption)) {
 						text.text = string.Empty;
 					}

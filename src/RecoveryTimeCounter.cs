@@ -32,19 +32,19 @@ public class RecoveryTimeCounter : MonoBehaviour {
         switch (recoveryCounterState_)
         {
             case RECOVERY_COUNTER_STATE.RUNNING:
-                TimeSpan remaining = SafetyTimer.Instance.GetElapsedTime();
-                long numOfRecovery = (long) Math.Truncate(remaining.TotalMinutes) / LIMIT_MINUTES;
+                TimeSpan elapsed = SafetyTimer.Instance.GetElapsedTime();
+                long numOfRecovery = (long) Math.Truncate(elapsed.TotalMinutes) / LIMIT_MINUTES;
                 if (numOfRecovery > 0)
                 {
-                    print("unbiasedElapsed:" + remaining);
-                    long surplus = (long) Math.Truncate(remaining.TotalMinutes) % LIMIT_MINUTES;
+                    print("unbiasedElapsed:" + elapsed);
+                    long surplus = (long) Math.Truncate(elapsed.TotalMinutes) % LIMIT_MINUTES;
                     PlayRecord.Instance.OnStarRecovered(surplus);
                     OnNumOfStarsUpdated.Invoke();
                     CheckNumOfStars();
                 }
                 else
                 {
-                    BroadcastMessage("RefreshRecoveryTimeRemaining", remaining, SendMessageOptions.RequireReceiver);
+                    BroadcastMessage("RefreshRecoveryTimeRemaining", elapsed, SendMessageOptions.RequireReceiver);
                 }
                 break;
             case RECOVERY_COUNTER_STATE.IDLE:
@@ -57,8 +57,8 @@ public class RecoveryTimeCounter : MonoBehaviour {
 
     private bool HasBlank()
     {
-        int surplus = PlayRecord.Instance.playerProf.energies + PlayRecord.Instance.recoveredStars;
-        return surplus < 10;
+        int stars = PlayRecord.Instance.playerProf.energies + PlayRecord.Instance.recoveredStars;
+        return stars < 10;
     }
 
     private void CheckNumOfStars()

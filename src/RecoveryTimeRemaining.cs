@@ -9,8 +9,8 @@ public class RecoveryTimeRemaining : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         textComponent = GetComponent<Text>();
-        TimeSpan remaining = UnbiasedTime.Instance.Now() - SafetyTimer.Instance.criterionTime;
-        RefreshRecoveryTimeRemaining(remaining);
+        TimeSpan elapsed = UnbiasedTime.Instance.Now() - SafetyTimer.Instance.criterionTime;
+        RefreshRecoveryTimeRemaining(elapsed);
         UpdateStarPanel();
     }
 
@@ -27,17 +27,17 @@ public class RecoveryTimeRemaining : MonoBehaviour {
         }
     }
 	
-    public void RefreshRecoveryTimeRemaining(TimeSpan remaining)
+    public void RefreshRecoveryTimeRemaining(TimeSpan elapsed)
     {
         string text = string.Empty;
-        if (remaining.TotalMinutes >= RecoveryTimeCounter.LIMIT_MINUTES)
+        if (elapsed.TotalMinutes >= RecoveryTimeCounter.LIMIT_MINUTES)
         {
             text = string.Format("{0}:{1:D2}", RecoveryTimeCounter.LIMIT_MINUTES, 0);
         }
         else
         {
-            int minutes = Math.Max(0, (RecoveryTimeCounter.LIMIT_MINUTES - 1) - remaining.Minutes);
-            int seconds = Math.Max(0, (RecoveryTimeCounter.SECONDS_PER_MIN - 1) - remaining.Seconds);
+            int minutes = Math.Max(0, (RecoveryTimeCounter.LIMIT_MINUTES - 1) - elapsed.Minutes);
+            int seconds = Math.Max(0, (RecoveryTimeCounter.SECONDS_PER_MIN - 1) - elapsed.Seconds);
             text = string.Format("{0}:{1:D2}", minutes, seconds);
         }
         textComponent.text = text;

@@ -5,7 +5,7 @@ public class SettingsDialogHandoverCode : MonoBehaviour
 {
     public void RefreshSettingsDialog()
     {
-        Text button = GetComponent<Text>();
-        button.text = Helper.LoadStringFromLocal(Helper.tagHandover);
+        Text text = GetComponent<Text>();
+        text.text = Helper.LoadStringFromLocal(Helper.tagHandover);
     }
 }

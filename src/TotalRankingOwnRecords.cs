@@ -38,40 +38,40 @@ public class TotalRankingOwnRecords : MonoBehaviour {
 			clone.SetParent (transform, false);
 			clone.SetAsFirstSibling ();
 
-			Text text10 = clone.transform.Find ("Text (L)").GetComponent<Text> ();
-			text10.text = rowQueue.Dequeue ();
-			Text text11 = clone.transform.Find ("Text (R)").GetComponent<Text> ();
-			text11.text = String.Format("--- g");
+			Text left = clone.transform.Find ("Text (L)").GetComponent<Text> ();
+			left.text = rowQueue.Dequeue ();
+			Text right = clone.transform.Find ("Text (R)").GetComponent<Text> ();
+			right.text = String.Format("--- g");
 		}
 				
 		// row
 		int total = 0;
-		for (int iJoRecord = 0; iJoRecord < weights.Count; iJoRecord++) {
+		for (int i = 0; i < weights.Count; i++) {
 			RectTransform clone = Instantiate (this.template);
 			clone.gameObject.SetActive (true);
 			clone.SetParent (transform, false);
 			clone.SetAsFirstSibling ();
 
-			Text text10 = clone.transform.Find ("Text (L)").GetComponent<Text> ();
-			text10.text = rowQueue.Dequeue ();
-			Text text11 = clone.transform.Find ("Text (R)").GetComponent<Text> ();
-			text11.text = String.Format("{0:#,0}", weights[iJoRecord]) + " g";
+			Text left = clone.transform.Find ("Text (L)").GetComponent<Text> ();
+			left.text = rowQueue.Dequeue ();
+			Text right = clone.transform.Find ("Text (R)").GetComponent<Text> ();
+			right.text = String.Format("{0:#,0}", weights[i]) + " g";
 
-			total += weights [iJoRecord];
+			total += weights [i];
 		}
 		// last row
 		RectTransform lastClone = Instantiate (this.template);
 		lastClone.gameObject.SetActive (true);
 		lastClone.SetParent (transform, false);
 
-		Text last10 = lastClone.transform.Find ("Text (L)").GetComponent<Text> ();
-		last10.text = "合計:";
+		Text lastLeft = lastClone.transform.Find ("Text (L)").GetComponent<Text> ();
+		lastLeft.text = "合計:";
 		if (total > 0) {
-			Text text11 = lastClone.transform.Find ("Text (R)").GetComponent<Text> ();
-			text11.text = String.Format ("{0:#,0}", total) + " g";
+			Text right = lastClone.transform.Find ("Text (R)").GetComponent<Text> ();
+			right.text = String.Format ("{0:#,0}", total) + " g";
 		} else {
-			Text text11 = lastClone.transform.Find ("Text (R)").GetComponent<Text> ();
-			text11.text = String.Format("--- g");
+			Text right = lastClone.transform.Find ("Text (R)").GetComponent<Text> ();
+			right.text = String.Format("--- g");
 		}
 		Transform splitter = lastClone.transform.Find ("Splitter");
 		Destroy (splitter.gameObject);
