@@ -1,5 +1,5 @@
 using UnityEngine;
-using B = Build;
+using Make = Build;
 
 // The "Boot" scene.
 public static class BootScene
@@ -7,9 +7,9 @@ public static class BootScene
 	public static void Build()
 	{
 		// the Parse SDK's initializer keeps its object across scenes
-		Object.DontDestroyOnLoad(B.Node(null, "ParseInitializer").AddComponent<ParseInitializer>().gameObject);
-		GameObject boot = B.Node(null, "Boot");
-		NowConnecting processing = B.Add<NowConnecting>(boot.transform, "NowConnecting");
-		B.Add<BootSceneController>(boot.transform, "BootSceneController").processing = B.Rect(processing);
+		Object.DontDestroyOnLoad(Make.Node(null, "ParseInitializer").AddComponent<ParseInitializer>().gameObject);
+		GameObject boot = Make.Node(null, "Boot");
+		NowConnecting processing = Make.Add<NowConnecting>(boot.transform, "NowConnecting");
+		Make.Add<BootSceneController>(boot.transform, "BootSceneController").processing = Make.Rect(processing);
 	}
 }

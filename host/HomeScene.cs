@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using B = Build;
+using Make = Build;
 
 // The "Home" scene: header and stars, fishing conditions, ranking panel, menu, lure selector, missions, stories,
 // flavour voices, settings, notices, the tutorial and the alerts; BuildCommerce adds the shop, gacha, mail and rankings.
@@ -9,41 +9,41 @@ public static partial class HomeScene
 {
 	public static void Build()
 	{
-		RectTransform canvas = B.Rect(B.Add<CanvasScaler>(null, "Canvas"));
+		RectTransform canvas = Make.Rect(Make.Add<CanvasScaler>(null, "Canvas"));
 		canvas.gameObject.AddComponent<CanvasAdjuster>();
 		// A root after the canvas: everything below the canvas starts before HomeController opens the prologue.
-		HomeController home = B.Add<HomeController>(null, "Home");
+		HomeController home = Make.Add<HomeController>(null, "Home");
 		With<Tutorial>(home);
 		With<CharacterUtil>(home);
 		With<AdvBgUtil>(home);
 		With<LureExpUtil>(home);
 
 		RectTransform background = Part(canvas, "HomeBackground");
-		FishingConditionPanel condition = B.Add<FishingConditionPanel>(background, "Condition");
+		FishingConditionPanel condition = Make.Add<FishingConditionPanel>(background, "Condition");
 		condition.panelMonth = Part(condition.transform, "Month");
-		B.Add<Text>(condition.panelMonth, "Text");
-		condition.panelWeather = B.Rect(B.Add<Image>(condition.transform, "Weather"));
+		Make.Add<Text>(condition.panelMonth, "Text");
+		condition.panelWeather = Make.Rect(Make.Add<Image>(condition.transform, "Weather"));
 		condition.panelTemperature = Part(condition.transform, "Temperature");
-		B.Add<Text>(condition.panelTemperature, "Text");
-		B.Add<Image>(condition.transform, "Panel Scenery");
+		Make.Add<Text>(condition.panelTemperature, "Text");
+		Make.Add<Image>(condition.transform, "Panel Scenery");
 		RectTransform ranking = Part(background, "Ranking");
-		With<CurrentLureSd>(With<Animator>(B.Add<Image>(ranking, "LureSd")));
-		With<CurrentOrder>(B.Add<Text>(ranking, "Order"));
-		With<CurrentRecordWeight>(B.Add<Text>(ranking, "Weight"));
-		With<Nickname>(B.Add<Text>(ranking, "Nickname"));
+		With<CurrentLureSd>(With<Animator>(Make.Add<Image>(ranking, "LureSd")));
+		With<CurrentOrder>(Make.Add<Text>(ranking, "Order"));
+		With<CurrentRecordWeight>(Make.Add<Text>(ranking, "Weight"));
+		With<Nickname>(Make.Add<Text>(ranking, "Nickname"));
 
-		HomeHeader header = B.Add<HomeHeader>(canvas, "Header");
-		B.Add<Text>(B.Add<PlayerCoin>(header.transform, "Coin").transform, "Text");
-		Transform exp = B.Add<PlayerExperience>(header.transform, "Experience").transform;
+		HomeHeader header = Make.Add<HomeHeader>(canvas, "Header");
+		Make.Add<Text>(Make.Add<PlayerCoin>(header.transform, "Coin").transform, "Text");
+		Transform exp = Make.Add<PlayerExperience>(header.transform, "Experience").transform;
 		Part(exp, "UserLevel Bar");
-		B.Add<Text>(exp, "Player Exp");
-		B.Add<Text>(exp, "Player Level");
-		StarPanel stars = B.Add<StarPanel>(header.transform, "Stars");
-		StarContainer container = B.Add<StarContainer>(stars.transform, "Container");
+		Make.Add<Text>(exp, "Player Exp");
+		Make.Add<Text>(exp, "Player Level");
+		StarPanel stars = Make.Add<StarPanel>(header.transform, "Stars");
+		StarContainer container = Make.Add<StarContainer>(stars.transform, "Container");
 		container.template = Template(container.transform, "Star");
 		With<_2dxFX_Shiny_Reflect>(With<Animator>(With<Star>(container.template)));
-		With<ExtraStar>(B.Add<Text>(stars.transform, "Extra"));
-		With<RecoveryTimeRemaining>(B.Add<Text>(stars.transform, "Recovery"));
+		With<ExtraStar>(Make.Add<Text>(stars.transform, "Extra"));
+		With<RecoveryTimeRemaining>(Make.Add<Text>(stars.transform, "Recovery"));
 		RecoveryTimeCounter counter = With<RecoveryTimeCounter>(stars);
 		counter.OnNumOfStarsUpdated = new UnityEvent();
 		counter.OnNumOfStarsUpdated.AddPersistentListener(stars.OnPlayerProfUpdated);
@@ -62,57 +62,57 @@ public static partial class HomeScene
 		lure.onClick.AddPersistentListener(home.ShowLureSelectorDialog);
 		Button missions = MenuButton(menu, "Missions");
 		missions.onClick.AddPersistentListener(mission.ShowWithSound);
-		RectTransform progress = B.Rect(With<Animator>(MenuButton(menu, "Progress")));
-		RectTransform firstPlay = B.Rect(B.Add<Animator>(menu, "PlayArrow"));
-		With<NewMailIcon>(B.Add<Animator>(menu, "NewMail"));
+		RectTransform progress = Make.Rect(With<Animator>(MenuButton(menu, "Progress")));
+		RectTransform firstPlay = Make.Rect(Make.Add<Animator>(menu, "PlayArrow"));
+		With<NewMailIcon>(Make.Add<Animator>(menu, "NewMail"));
 
-		SettingsDialogController settings = B.Add<SettingsDialogController>(canvas, "Settings");
+		SettingsDialogController settings = Make.Add<SettingsDialogController>(canvas, "Settings");
 		RectTransform main = Part(settings.transform, "Main");
 		With<ResultDialogCover>(main).signature = "settings";
 		Volume<SettingsDialogVolumeBgm>(main, "Bgm", settings.OnBgmVolumeChanged);
 		Volume<SettingsDialogVolumeSe>(main, "Se", settings.OnSeVolumeChanged);
 		Volume<SettingsDialogVolumeVoice>(main, "Voice", settings.OnVoiceVolumeChanged);
-		With<SettingsDialogHandoverCode>(B.Add<Text>(main, "HandoverCode"));
+		With<SettingsDialogHandoverCode>(Make.Add<Text>(main, "HandoverCode"));
 		RectTransform opDesc = Part(settings.transform, "OpDesc");
 		With<ResultDialogCover>(opDesc).signature = "opDesc";
-		With<OpDescController>(opDesc).nextButton = B.Rect(B.Add<Button>(opDesc, "Next"));
+		With<OpDescController>(opDesc).nextButton = Make.Rect(Make.Add<Button>(opDesc, "Next"));
 		foreach (string page in new[] { "tap", "flick", "stroke" }) {
 			With<OpDescPage>(Part(opDesc, page)).signature = page;
 		}
 
-		ServiceInformationController info = B.Add<ServiceInformationController>(canvas, "Info");
+		ServiceInformationController info = Make.Add<ServiceInformationController>(canvas, "Info");
 		Part(info.transform, "Panel");
 		RectTransform notice = Template(info.transform, "Notice");
 		With<ServiceInformationDialog>(notice);
-		B.Add<Text>(Part(notice, "Content"), "Information Text");
-		B.Add<Toggle>(notice, "Toggle");
+		Make.Add<Text>(Part(notice, "Content"), "Information Text");
+		Make.Add<Toggle>(notice, "Toggle");
 		info.template = notice.gameObject;
 
-		TutorialController tutorial = B.Add<TutorialController>(canvas, "Tutorial");
-		tutorial.mask = B.Rect(MenuButton(tutorial.transform, "Mask"));
+		TutorialController tutorial = Make.Add<TutorialController>(canvas, "Tutorial");
+		tutorial.mask = Make.Rect(MenuButton(tutorial.transform, "Mask"));
 		tutorial.explanationTemplate = Template(tutorial.mask, "Explanation");
 		With<Text>(tutorial.explanationTemplate);
-		tutorial.btnMission = B.Rect(missions);
-		tutorial.btnPlay = B.Rect(play);
-		tutorial.btnLure = B.Rect(lure);
+		tutorial.btnMission = Make.Rect(missions);
+		tutorial.btnPlay = Make.Rect(play);
+		tutorial.btnLure = Make.Rect(lure);
 		tutorial.btnProgress = progress;
 		tutorial.btnFirstPlay = firstPlay;
 		tutorial.storyView = story;
 
-		B.Add<IMobileInterstitialController>(canvas, "Interstitial");
-		AlertBox alert = B.Add<AlertBox>(canvas, "Alert");
-		alert.dialogText = B.Add<Text>(alert.transform, "Message");
-		alert.btnLabelText = B.Add<Text>(alert.transform, "Label");
-		alert.btnLabelImage = B.Add<Image>(alert.transform, "LabelImage");
-		alert.extraButton = B.Rect(B.Add<CanvasGroup>(alert.transform, "Extra"));
-		ConnectionErrorDialog error = B.Add<ConnectionErrorDialog>(canvas, "ConnectionError");
+		Make.Add<IMobileInterstitialController>(canvas, "Interstitial");
+		AlertBox alert = Make.Add<AlertBox>(canvas, "Alert");
+		alert.dialogText = Make.Add<Text>(alert.transform, "Message");
+		alert.btnLabelText = Make.Add<Text>(alert.transform, "Label");
+		alert.btnLabelImage = Make.Add<Image>(alert.transform, "LabelImage");
+		alert.extraButton = Make.Rect(Make.Add<CanvasGroup>(alert.transform, "Extra"));
+		ConnectionErrorDialog error = Make.Add<ConnectionErrorDialog>(canvas, "ConnectionError");
 		error.dialog = alert;
 
 		home.homeBackground = background;
-		home.homeHeader = B.Rect(header);
+		home.homeHeader = Make.Rect(header);
 		home.lureSelectorDialog = selector;
 		home.serviceInformationController = info;
-		home.nowConnecting = B.Add<NowConnecting>(canvas, "NowConnecting");
+		home.nowConnecting = Make.Add<NowConnecting>(canvas, "NowConnecting");
 		home.messageBox = alert;
 		home.connectionErrorDialog = error;
 		home.rankingPanel = ranking;
@@ -125,18 +125,18 @@ public static partial class HomeScene
 		With<LureSelectorDialog>(With<CanvasGroup>(selector));
 		LureSelectorController controller = With<LureSelectorController>(selector);
 		RectTransform profile = controller.lureProfile = Part(selector, "Profile");
-		With<LureProfileController>(profile).portrait = B.Rect(B.Add<Image>(profile, "Portrait"));
+		With<LureProfileController>(profile).portrait = Make.Rect(Make.Add<Image>(profile, "Portrait"));
 		RectTransform gauge = Part(profile, "Lure Level Gauge");
-		B.Add<Text>(gauge, "Step");
+		Make.Add<Text>(gauge, "Step");
 		Gauge(Part(gauge, "Gauge Base"));
-		With<LureName>(B.Add<Image>(profile, "Name"));
-		With<LureImage>(B.Add<Image>(profile, "Image"));
-		With<LureDescription>(B.Add<Text>(profile, "Description"));
-		With<LureFlavor>(B.Add<Text>(profile, "Flavor"));
-		With<LureSkillLevel>(B.Add<Text>(profile, "SkillLevel"));
+		With<LureName>(Make.Add<Image>(profile, "Name"));
+		With<LureImage>(Make.Add<Image>(profile, "Image"));
+		With<LureDescription>(Make.Add<Text>(profile, "Description"));
+		With<LureFlavor>(Make.Add<Text>(profile, "Flavor"));
+		With<LureSkillLevel>(Make.Add<Text>(profile, "SkillLevel"));
 		Gauge(With<LureSkillLevelExp>(Part(profile, "SkillExp")).transform);
 
-		LureSelectorContentSlider slider = B.Add<LureSelectorContentSlider>(selector, "Slider");
+		LureSelectorContentSlider slider = Make.Add<LureSelectorContentSlider>(selector, "Slider");
 		With<FsmEventIgniter>(slider);
 		SliderFsm.Wire(slider.gameObject, "LureSelector");
 		slider.prevPageButton = Part(selector, "Prev");
@@ -145,51 +145,51 @@ public static partial class HomeScene
 		With<LureSelectorContent>(page);
 		slider.template = page.gameObject;
 		for (int i = 1; i <= 4; i++) {
-			LureSelectorNode node = B.Add<LureSelectorNode>(page, "Node" + i);
+			LureSelectorNode node = Make.Add<LureSelectorNode>(page, "Node" + i);
 			node.controller = selector.gameObject;
 			With<Image>(node);
-			B.Add<Image>(node.transform, "Image");
-			B.Add<Image>(node.transform, "Focused");
-			B.Add<Image>(node.transform, "Using");
+			Make.Add<Image>(node.transform, "Image");
+			Make.Add<Image>(node.transform, "Focused");
+			Make.Add<Image>(node.transform, "Using");
 		}
 		return selector;
 	}
 
 	static MissionModeDialog MissionDialog(RectTransform canvas, RectTransform story)
 	{
-		MissionModeDialog dialog = B.Add<MissionModeDialog>(canvas, "Mission");
+		MissionModeDialog dialog = Make.Add<MissionModeDialog>(canvas, "Mission");
 		Transform d = dialog.transform;
-		With<MissionModeLureName>(B.Add<Image>(d, "LureName"));
-		With<MissionModeNumberOfAchieved>(B.Add<Text>(d, "Achieved"));
+		With<MissionModeLureName>(Make.Add<Image>(d, "LureName"));
+		With<MissionModeNumberOfAchieved>(Make.Add<Text>(d, "Achieved"));
 		foreach (string tab in new[] { "missions", "stories", "flavors" }) {
-			With<MissionViewButton>(B.Add<Button>(d, tab)).signature = tab;
+			With<MissionViewButton>(Make.Add<Button>(d, tab)).signature = tab;
 		}
 
-		MissionListView missions = B.Add<MissionListView>(d, "Missions");
+		MissionListView missions = Make.Add<MissionListView>(d, "Missions");
 		Scroll(missions);
 		missions.template = Template(missions.transform, "Item");
 		With<MissionListItem>(missions.template);
-		B.Add<Text>(missions.template, "Mission Text");
-		With<MissionListCategory>(B.Add<Image>(missions.template, "Category"));
-		With<MissionListClearMark>(B.Add<Image>(missions.template, "ClearMark"));
+		Make.Add<Text>(missions.template, "Mission Text");
+		With<MissionListCategory>(Make.Add<Image>(missions.template, "Category"));
+		With<MissionListClearMark>(Make.Add<Image>(missions.template, "ClearMark"));
 
-		StoryListView stories = B.Add<StoryListView>(d, "Stories");
+		StoryListView stories = Make.Add<StoryListView>(d, "Stories");
 		stories.storyView = story;
 		Scroll(stories);
 		stories.template = Template(stories.transform, "Item");
 		With<StoryButton>(With<Button>(With<StoryListItem>(stories.template)));
-		B.Add<Text>(stories.template, "Story Text");
+		Make.Add<Text>(stories.template, "Story Text");
 
-		FlavorListView flavors = B.Add<FlavorListView>(d, "Flavor List View");
+		FlavorListView flavors = Make.Add<FlavorListView>(d, "Flavor List View");
 		Scroll(flavors);
 		flavors.template = Template(flavors.transform, "Item");
 		FlavorListItem item = With<FlavorListItem>(flavors.template);
-		Button button = B.Add<Button>(item.transform, "Button");
+		Button button = Make.Add<Button>(item.transform, "Button");
 		With<FlavorVoiceButton>(button);
 		button.onClick.AddPersistentListener(item.OnButtonPressed);
 		Transform caption = With<FlavorVoiceCaption>(Part(item.transform, "Caption")).transform;
-		B.Add<Text>(caption, "Flavor Text");
-		B.Add<Image>(caption, "Unknown");
+		Make.Add<Text>(caption, "Flavor Text");
+		Make.Add<Image>(caption, "Unknown");
 		return dialog;
 	}
 
@@ -200,34 +200,34 @@ public static partial class HomeScene
 		StoryModeController controller = With<StoryModeController>(story);
 		controller.dialog = story;
 
-		StoryModeBackground background = B.Add<StoryModeBackground>(story, "Background");
+		StoryModeBackground background = Make.Add<StoryModeBackground>(story, "Background");
 		background.template = Template(background.transform, "Bg");
 		With<StoryModeBackgroundChanger>(With<Image>(background.template));
-		StoryModePortrait portrait = B.Add<StoryModePortrait>(story, "Portrait");
+		StoryModePortrait portrait = Make.Add<StoryModePortrait>(story, "Portrait");
 		portrait.template = Template(portrait.transform, "Face");
 		With<StoryModePortraitChanger>(With<Animator>(With<Image>(portrait.template)));
 
-		StoryModeContentSlider slider = B.Add<StoryModeContentSlider>(story, "Slider");
+		StoryModeContentSlider slider = Make.Add<StoryModeContentSlider>(story, "Slider");
 		With<VerticalLayoutGroup>(slider);
 		SliderFsm.Wire(slider.gameObject, "StoryModeContent");
 		slider.storyController = story;
 		slider.template = Template(slider.transform, "Paragraph");
 		With<Text>(slider.template);
 		With<LayoutElement>(slider.template).preferredHeight = 200f;
-		controller.slider = B.Rect(slider);
+		controller.slider = Make.Rect(slider);
 
-		controller.namePlate = B.Rect(With<NamePlate>(B.Add<Text>(story, "NamePlate")));
-		controller.naviArrow = B.Rect(With<NaviArrow>(B.Add<Animator>(story, "NaviArrow")));
+		controller.namePlate = Make.Rect(With<NamePlate>(Make.Add<Text>(story, "NamePlate")));
+		controller.naviArrow = Make.Rect(With<NaviArrow>(Make.Add<Animator>(story, "NaviArrow")));
 		RectTransform region = Part(story, "Interaction Region");
-		NextArrow next = With<NextArrow>(B.Add<Button>(Part(region, "Next Arrow"), "Button Next"));
-		next.buttonExit = B.Rect(MenuButton(story, "Exit"));
-		B.Add<Button>(region, "Button Prev");
+		NextArrow next = With<NextArrow>(Make.Add<Button>(Part(region, "Next Arrow"), "Button Next"));
+		next.buttonExit = Make.Rect(MenuButton(story, "Exit"));
+		Make.Add<Button>(region, "Button Prev");
 		return story;
 	}
 
 	static RectTransform Part(Transform parent, string name)
 	{
-		return B.Rect(B.Node(parent, name).transform);
+		return Make.Rect(Make.Node(parent, name).transform);
 	}
 
 	static RectTransform Template(Transform parent, string name)
@@ -244,24 +244,24 @@ public static partial class HomeScene
 
 	static Button MenuButton(Transform parent, string name)
 	{
-		return With<Button>(B.Add<Image>(parent, name));
+		return With<Button>(Make.Add<Image>(parent, name));
 	}
 
 	static void Scroll(Component view)
 	{
-		ScrollRect scroll = B.Add<ScrollRect>(view.transform, "Scroll");
+		ScrollRect scroll = Make.Add<ScrollRect>(view.transform, "Scroll");
 		scroll.content = Part(scroll.transform, "Content");
 	}
 
 	static void Gauge(Transform gauge)
 	{
-		B.Add<Text>(gauge, "Ratio");
+		Make.Add<Text>(gauge, "Ratio");
 		Part(gauge, "Gauge Bar");
 	}
 
 	static void Volume<T>(Transform parent, string name, UnityAction<Slider> changed) where T : Component
 	{
-		Slider slider = B.Add<Slider>(parent, name);
+		Slider slider = Make.Add<Slider>(parent, name);
 		With<SliderTouch>(With<T>(slider));
 		slider.onValueChanged.AddPersistentListener(v => changed(slider));
 	}
