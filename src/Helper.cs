@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public class Helper {
 	public static MD5 md5;
-	public static float DEFAULT_DIALOG_POSX = 64.0f;
+	public static float DEFAULT_DIALOG_POSY = 64.0f;
 
 	public static String filename { get { return "p.bytes"; }}
 	public static String tagUsername { get { return "u4c4b06b"; }}

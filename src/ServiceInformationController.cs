@@ -56,7 +56,7 @@ public class ServiceInformationController : MonoBehaviour
                     o.SetActive(true);
                     o.transform.SetParent(panel.transform);
                     RectTransform r = o.GetComponent<RectTransform>();
-                    r.localPosition = new Vector3(0, Helper.DEFAULT_DIALOG_POSX, 0);
+                    r.localPosition = new Vector3(0, Helper.DEFAULT_DIALOG_POSY, 0);
                     r.localScale = Vector3.one;
                     Transform t = o.transform.Find("Content/Information Text");
                     if (t != null)
